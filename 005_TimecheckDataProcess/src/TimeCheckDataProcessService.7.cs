@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Net.Mail;
 using System.Net.Sockets;
 using System.ServiceProcess;
-using DataAccess.DataAccessMgr.Data;
 using System.Data.Common;
 using System.Data.OleDb;
 

@@ -1,0 +1,14 @@
+// The service starts under mono-service, and its first tick reads the licence and the company
+// list without an error.
+[Collection("service")]
+public class ServiceStartTests(ServiceRun run)
+{
+    [Fact]
+    public void FirstTickRunsWithoutAnErrorAndTheServiceKeepsRunning()
+    {
+        Assert.NotEqual(0L, Db.Scalar("SELECT COUNT(*) FROM mysql.general_log WHERE argument LIKE 'CALL Proc_TA_SelectTA_Tbl_LIC_Details%'"));
+        Assert.Equal(0L, Db.Scalar("SELECT COUNT(*) FROM TA_Tbl_ErrLog"));
+        Assert.Empty(run.EventLogErrors());
+        Assert.True(run.Running);
+    }
+}
