@@ -148,8 +148,8 @@ namespace TimecheckDataProcess
                         {
                             case "Full Day":
                                 double_TotalDays = 1;
-                                strFNType = strLeaveTypeCode;
-                                strANType = strLeaveTypeCode;
+                                strFNType = strLeaveCategory;
+                                strANType = strLeaveCategory;
                                 break;
                             case "First Session":
                                 strFNType = strLeaveCategory;
