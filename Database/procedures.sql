@@ -326,4 +326,38 @@ BEGIN
     END IF;
 END //
 
+-- The number of holidays of that type from one date to the other for the employee's level or a level
+-- above it.
+CREATE PROCEDURE Proc_TA_CheckHolidayBasedOnLevel(pFromDate VARCHAR(10), pToDate VARCHAR(10), pHolidayType VARCHAR(1), pEmployeeAutoId INT)
+BEGIN
+    DECLARE vHolidays INT;
+    SET vHolidays = (WITH RECURSIVE up AS (
+                         SELECT l.Id, l.ParentID FROM TA_Tbl_Org_Levels l
+                         JOIN TA_Tbl_Employee_Master e ON e.LevelId = l.Id WHERE e.Employee_Id = pEmployeeAutoId
+                         UNION ALL
+                         SELECT l.Id, l.ParentID FROM TA_Tbl_Org_Levels l JOIN up ON l.Id = up.ParentID)
+                     SELECT COUNT(*) FROM TA_Tbl_Holiday h JOIN up ON up.Id = h.LevelId
+                     WHERE h.Holiday_Date BETWEEN pFromDate AND pToDate AND h.HolidayType = pHolidayType);
+    SELECT vHolidays;
+END //
+
+-- Minutes worked in the punch pairs (in and out) of the employee's attendance day.
+CREATE PROCEDURE Proc_TA_CalculatePhysicalWorkHoursForService(pinSwipeCardNo VARCHAR(50), pDate VARCHAR(10))
+BEGIN
+    SELECT COALESCE(SUM(TIMESTAMPDIFF(SECOND, TIMESTAMP(Clk_InDate, Clk_InTime), TIMESTAMP(Clk_OutDate, Clk_OutTime))), 0) / 60 AS PhysicalMins
+    FROM TA_Tbl_ClockDetails
+    WHERE Clk_EmpId = pinSwipeCardNo AND Clk_Date = pDate AND IsVoid = 0 AND Clk_InDate IS NOT NULL AND Clk_OutDate IS NOT NULL;
+END //
+
+-- A client's rule (package 155): for an employee of the given category, the day's session codes,
+-- in and out times ('' when there was no such punch) and shift are the ones given.
+CREATE PROCEDURE Proc_TA_UpdateAttendance_Nordanix(pEmployeeCodeID VARCHAR(50), pDate DATETIME, pEmpCategoryID INT,
+    pFirstSession VARCHAR(50), pSecondSession VARCHAR(50), pIntime VARCHAR(20), pOuttime VARCHAR(20), pShiftID INT)
+BEGIN
+    UPDATE TA_Tbl_ProcessedData p JOIN TA_Tbl_Employee_Master e ON e.Employee_Id = p.Employee_Id
+    SET p.FNAttendanceCode = pFirstSession, p.ANAttendanceCode = pSecondSession,
+        p.InTime = NULLIF(pIntime, ''), p.OutTime = NULLIF(pOuttime, ''), p.Shift_Id = pShiftID
+    WHERE p.Employee_Code_Id = pEmployeeCodeID AND p.Date = DATE(pDate) AND e.EmpCategoryID = pEmpCategoryID;
+END //
+
 DELIMITER ;

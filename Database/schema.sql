@@ -24,11 +24,13 @@ CREATE TABLE TA_Tbl_Org_Levels (
 );
 
 -- Employees as the data-process service reads them; Employee_Code_Id is also the swipe-card number
--- (Clk_EmpId). Shift_Id is the employee's shift; WeeklyOff_Day ('Sunday' ... 'Saturday') his weekly off.
+-- (Clk_EmpId). Shift_Id is the employee's shift; WeeklyOff_Day ('Sunday' ... 'Saturday') his weekly off;
+-- EmpCategoryID his employee category.
 CREATE TABLE TA_Tbl_Employee_Master (
     Employee_Id INT AUTO_INCREMENT PRIMARY KEY,
     Employee_Code_Id VARCHAR(50) NOT NULL UNIQUE,
     LevelId INT NOT NULL,
+    EmpCategoryID INT NULL,
     Shift_Id INT NULL,
     WeeklyOff_Day VARCHAR(10) NULL,
     IsFlexible BOOLEAN NOT NULL DEFAULT 0,
