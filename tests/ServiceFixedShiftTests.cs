@@ -6,13 +6,13 @@ using System.Globalization;
 public class ServiceFixedShiftTests(ServiceRun run)
 {
     // The columns of an employee's row of the day that many days before today, joined with '|'.
-    static string Day(string employee, int daysAgo, params string[] columns)
+    internal static string Day(string employee, int daysAgo, params string[] columns)
     {
         var row = Db.Query("SELECT * FROM TA_Tbl_ProcessedData WHERE Employee_Code_Id = ? AND Date = CURDATE() - INTERVAL ? DAY", employee, daysAgo).Rows[0];
         return string.Join("|", columns.Select(column => Convert.ToString(row[column], CultureInfo.InvariantCulture)));
     }
 
-    static readonly string[] Codes = ["ProcessFlag", "Attendance", "FNAttendanceCode", "ANAttendanceCode"];
+    internal static readonly string[] Codes = ["ProcessFlag", "Attendance", "FNAttendanceCode", "ANAttendanceCode"];
 
     [Fact]
     public void PunchedDaysGiveTheirTimesHoursAndCodes()
