@@ -115,15 +115,12 @@ namespace TimecheckDataProcess
                 {
                     dt_LeaveDetails = CheckLeaveAppliedorNot(inEmployee_Code_Id, dtmCurDate);
 
-                    // CheckLeave and GetLeaveCategory read row 0 on every pass, but the session
-                    // checks read row j. When there are several leave rows, strLeaveDay and
-                    // FNLeaveType come from the first row only.
                     if (dt_LeaveDetails.Rows.Count > 0)
                     {
                         for (int j = 0; j < dt_LeaveDetails.Rows.Count; j++)
                         {
-                            strLeaveDay = CheckLeave(dtmCurDate, dt_LeaveDetails.Rows[0]["Leave_FromDate"].ToString(), dt_LeaveDetails.Rows[0]["Leave_ToDate"].ToString(), dt_LeaveDetails.Rows[0]["Leave_SessionFrom"].ToString(), dt_LeaveDetails.Rows[0]["Leave_SessionTo"].ToString());
-                            FNLeaveType = GetLeaveCategory(dt_LeaveDetails.Rows[0]["Type"].ToString());
+                            strLeaveDay = CheckLeave(dtmCurDate, dt_LeaveDetails.Rows[j]["Leave_FromDate"].ToString(), dt_LeaveDetails.Rows[j]["Leave_ToDate"].ToString(), dt_LeaveDetails.Rows[j]["Leave_SessionFrom"].ToString(), dt_LeaveDetails.Rows[j]["Leave_SessionTo"].ToString());
+                            FNLeaveType = GetLeaveCategory(dt_LeaveDetails.Rows[j]["Type"].ToString());
                             // For a "Leave" category the stored code is the specific leave type
                             // name. For any other category the category name itself becomes the
                             // attendance code.
@@ -524,6 +521,7 @@ namespace TimecheckDataProcess
                                 DataTable dt_Permission = new DataTable();
                                 TimeSpan TPermissionHours = default(TimeSpan);
                                 string strPermissionDuration = "00:00";
+                                DateTime dtm_PermissionFromTime = default(DateTime), dtm_PermissionToTime = default(DateTime);
                                 try
                                 {
                                     // A failed permission lookup is only logged. dt_Permission
@@ -532,8 +530,8 @@ namespace TimecheckDataProcess
                                     dt_Permission = CheckPermissionAppliedorNot(inEmployee_Code_Id, dtmCurDate);
                                     if (dt_Permission.Rows.Count > 0)
                                     {
-                                        DateTime dtm_PermissionFromTime = DateTime.Parse(System.Convert.ToString(dt_Permission.Rows[0]["Permission_FromTime"]));
-                                        DateTime dtm_PermissionToTime = DateTime.Parse(System.Convert.ToString(dt_Permission.Rows[0]["Permission_ToTime"]));
+                                        dtm_PermissionFromTime = DateTime.Parse(System.Convert.ToString(dt_Permission.Rows[0]["Permission_FromTime"]));
+                                        dtm_PermissionToTime = DateTime.Parse(System.Convert.ToString(dt_Permission.Rows[0]["Permission_ToTime"]));
                                         TPermissionHours = dtm_PermissionToTime.Subtract(dtm_PermissionFromTime);
                                         strPermissionDuration = TPermissionHours.ToString();
                                     }
@@ -580,7 +578,7 @@ namespace TimecheckDataProcess
                                             {
                                                 strLateInTime1 = strBreakTimeEnd2;
                                             }
-                                            else if (FirstIn_24DateTime >= dtmPermissionFromDateTime && FirstIn_24DateTime <= dtmPermissionToDateTime)
+                                            else if (FirstIn_24DateTime >= dtm_PermissionFromTime && FirstIn_24DateTime <= dtm_PermissionToTime)
                                             {
                                                 strLateInTime1 = dt_Permission.Rows[0]["Permission_ToTime"].ToString();
                                             }
@@ -818,7 +816,7 @@ namespace TimecheckDataProcess
                                         // If the shift end falls inside the permission window, the
                                         // working day is expected to end where the permission
                                         // starts.
-                                        if (LastOut_24DateTime >= dtmPermissionFromDateTime && LastOut_24DateTime <= dtmPermissionToDateTime)
+                                        if (LastOut_24DateTime >= dtm_PermissionFromTime && LastOut_24DateTime <= dtm_PermissionToTime)
                                         {
                                             strWorkingEndTime = dt_Permission.Rows[0]["Permission_FromTime"].ToString();
                                         }
