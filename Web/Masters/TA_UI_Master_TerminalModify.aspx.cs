@@ -6,9 +6,7 @@ using System.Resources;
 using System.Globalization;
 using System.Threading;
 using System.Reflection;
-using BusinessAccessLayer;
 using System.Data;
-using BL_TA_EventData;
 
 public partial class Masters_TA_UI_Master_TerminalModify : Base.BasePage
 {

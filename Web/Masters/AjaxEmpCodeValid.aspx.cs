@@ -3,10 +3,7 @@ using System.Web;
 using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Bill_BA;
-using BL_TA_EventData;
 using System.Net.Mail;
-using BusinessAccessLayer;
 
 using System.Resources;
 

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using BusinessAccessLayer;
 using System.Data.SqlClient;
 using DataAccessLayer;
 using System.Resources;

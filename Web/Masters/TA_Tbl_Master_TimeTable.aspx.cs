@@ -6,14 +6,12 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using BL_TA_EventData;
 using System.Globalization;
 using System.Resources;
 using System.Threading;
 using System.Reflection;
 
 using DevExpress.Web;
-using BusinessAccessLayer;
 
 public partial class TA_Tbl_Master_TimeTable : Base.BasePage
 {

@@ -10,7 +10,6 @@ using System.Resources;
 using System.Globalization;
 using System.Reflection;
 using System.Threading;
-using GaldaVex;
 public partial class Master_TA_Tbl_Master_TimeTableView : Base.BasePage
 {
     #region Variables

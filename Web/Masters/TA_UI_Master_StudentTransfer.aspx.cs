@@ -11,8 +11,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Globalization;
 using System.Resources;
-using User_Management_User_Management_BusinessLogic;
-using User_Management_User_Management_DataAccess;
 
 
 public partial class Masters_TA_UI_Master_StudentTransfer : Base.BasePage

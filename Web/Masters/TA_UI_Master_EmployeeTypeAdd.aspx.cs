@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using DataAccessLayer;
 using System.Data.SqlClient;
-using BusinessAccessLayer;
 using System.Resources;
 using System.Globalization;
 using System.Reflection;
