@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="getLevel.aspx.cs" Inherits="Masters_getLevel" %>
