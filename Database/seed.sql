@@ -1,6 +1,11 @@
--- Rows the programs need to start: one top organisation level, the SuperAdmin group with every
--- right the pages check, and the administrator (user name admin, password admin).
-INSERT INTO TA_Tbl_Org_Levels (Id, ParentID, LevelName) VALUES (1, 0, 'Company');
+-- Rows the programs need to start: the SuperAdmin group with every right the pages check, the
+-- administrator (user name admin, password admin) and, once the service can process it, one top
+-- organisation level.
+
+-- The service processes every top level (ParentID 0) as a company, through procedures that
+-- Database/procedures.sql does not have yet (issue 3); until they exist, this row makes the
+-- service's first tick log errors, so it stays out:
+-- INSERT INTO TA_Tbl_Org_Levels (Id, ParentID, LevelName) VALUES (1, 0, 'Company');
 
 INSERT INTO TA_Tbl_UserGroups (Group_Id, GroupName) VALUES (1, 'SuperAdmin');
 

@@ -27,7 +27,7 @@ public partial class Index : System.Web.UI.Page
         Session["IDateFormat"] = "yyyy-MM-dd";
         Session["ITimeFormat"] = "HH:mm";
         Session["ApplnMode"] = false;
-        Session["TopLevel"] = Convert.ToInt32(DBHelper.ExecuteScalar("SELECT MIN(Id) FROM TA_Tbl_Org_Levels WHERE ParentID = 0"));
+        Session["TopLevel"] = Convert.ToInt32(DBHelper.ExecuteScalar("SELECT COALESCE(MIN(Id), 0) FROM TA_Tbl_Org_Levels WHERE ParentID = 0"));
         Session["LevelRights"] = "";
         Session["GradeLevel"] = "";
         Session["GridCSS"] = "";

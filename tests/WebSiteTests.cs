@@ -75,7 +75,8 @@ public class WebSiteTests
     {
         int Add(int parent, string name) => Convert.ToInt32(Db.Scalar(
             "INSERT INTO TA_Tbl_Org_Levels (ParentID, LevelName) VALUES (?, ?); SELECT LAST_INSERT_ID()", parent, name));
-        var branch = Add(1, "Branch");
+        const int branch = 1001; // under the seed's top level, and clear of the ids the others get
+        Db.Execute("INSERT INTO TA_Tbl_Org_Levels (Id, ParentID, LevelName) VALUES (?, 1, 'Branch')", branch);
         Add(branch, "Year 1");
         Add(branch, "Year 2");
         Add(Add(branch, "Year 3"), "Section A");
