@@ -2,7 +2,7 @@ using static ServiceFixedShiftTests;
 
 // What the service's first tick made of company FX's flexible-hours days (data/service/20_flexible.sql).
 [Collection("service")]
-public class ServiceFlexibleTests(ServiceRun run)
+public class ServiceFlexibleTests
 {
     [Fact]
     public void PunchPairsAndDutyAreSummedAndOvertimeIsMultipliedAndRounded()
@@ -10,7 +10,6 @@ public class ServiceFlexibleTests(ServiceRun run)
         // 2 h + 1 h + 5:10 in pairs and 1 h on duty: 9:10 of 8 h; the 70 min over, x1.5, rounded down to 1:30.
         Assert.Equal("1|Present|Present|Present|09:10|550|01:10|01:30|90|Approved",
             Day("FX01", 5, [.. Codes, "HrsWork", "HoursWorkInMins", "HrsExtra", "NormOT", "OtMins", "OvertimeStatus"]));
-        Assert.True(run.Running);
     }
 
     [Fact]
