@@ -322,3 +322,42 @@ CREATE TABLE Menu_OperationRights (
 CREATE TABLE TA_Tbl_LIC_Pages (
     Page_Id INT PRIMARY KEY
 );
+
+-- Timetable pages (issue 12): faculty are employees (Employee_FirstName); an employee's title
+-- (designation) is what keeps a title in use.
+ALTER TABLE TA_Tbl_Employee_Master ADD COLUMN Employee_FirstName VARCHAR(100) NULL, ADD COLUMN Title_Id INT NULL;
+
+-- Titles (designations); IsDeleted marks a deleted title that can be restored.
+CREATE TABLE TA_Tbl_Title_Master (
+    TitleId INT AUTO_INCREMENT PRIMARY KEY,
+    TitleName VARCHAR(100) NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
+    ModifiedBy INT NULL
+);
+
+-- Locations (the timetable's place).
+CREATE TABLE TA_Tbl_Location_Master (
+    LocationId INT AUTO_INCREMENT PRIMARY KEY,
+    LocationCode VARCHAR(50) NOT NULL,
+    locationName VARCHAR(100) NOT NULL,
+    Location_Description VARCHAR(500) NULL,
+    LocationTypeId INT NULL,
+    CreatedBy INT NULL
+);
+
+-- Timetable schedules of a course-year level; FacultyID is an employee, TotalHours the text the
+-- page sends.
+CREATE TABLE TA_Tbl_Master_TimeTable (
+    TimeTableID INT AUTO_INCREMENT PRIMARY KEY,
+    CourseLevelID INT NOT NULL,
+    ScheduleName VARCHAR(200) NOT NULL,
+    LocationID INT NOT NULL,
+    FromDateTime DATETIME NOT NULL,
+    ToDateTime DATETIME NOT NULL,
+    TotalHours VARCHAR(20) NULL,
+    SubjectName VARCHAR(200) NOT NULL,
+    FacultyID INT NOT NULL,
+    Remarks VARCHAR(1000) NULL,
+    CreatedBy INT NULL,
+    ModifiedBy INT NULL
+);

@@ -7,6 +7,14 @@ using System.Web.UI.WebControls;
 // Session["parentLevelId"], where the pages read it.
 public partial class Controls_OrgLevelSelector : UserControl
 {
+    // The pages read the level in their own Page_Load, before this control's change event: a
+    // postback stores the posted level first.
+    protected void Page_Init(object sender, EventArgs e)
+    {
+        if (IsPostBack && Request.Form[ddl_OrgLevel.UniqueID] != null)
+            Session["parentLevelId"] = Request.Form[ddl_OrgLevel.UniqueID];
+    }
+
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

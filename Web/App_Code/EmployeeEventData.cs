@@ -1,0 +1,45 @@
+using System;
+using System.Data;
+using DataAccessLayer;
+
+// Employees, and the timetables whose faculty they are.
+public class EmployeeEventData
+{
+    const string TimetableColumns = "SELECT t.TimeTableID, t.CourseLevelID, t.ScheduleName, l.LevelName AS CourseName, t.FromDateTime, t.ToDateTime,"
+        + " t.LocationID, loc.locationName, t.TotalHours, t.SubjectName, t.FacultyID, e.Employee_FirstName AS FacultyName, t.Remarks"
+        + " FROM TA_Tbl_Master_TimeTable t LEFT JOIN TA_Tbl_Org_Levels l ON l.Id = t.CourseLevelID"
+        + " LEFT JOIN TA_Tbl_Location_Master loc ON loc.LocationId = t.LocationID LEFT JOIN TA_Tbl_Employee_Master e ON e.Employee_Id = t.FacultyID";
+
+    // Mode "I" adds a timetable, "U" changes timetableId's, "D" deletes it, "Vw" reads it, and "S"
+    // lists the timetables of levelId's branch, locationId and facultyId (0: any).
+    public DataSet InsertUpdateStudentTimetableSheduleDetails(string mode, int timeTableId, int levelId, string scheduleName, int locationId,
+        DateTime fromDateTime, DateTime toDateTime, string totalHours, string subjectName, int facultyId, string remarks, int employeeId)
+    {
+        switch (mode)
+        {
+            case "I":
+                return DBHelper.GetDataSet("INSERT INTO TA_Tbl_Master_TimeTable (CourseLevelID, ScheduleName, LocationID, FromDateTime, ToDateTime,"
+                    + " TotalHours, SubjectName, FacultyID, Remarks, CreatedBy) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                    levelId, scheduleName, locationId, fromDateTime, toDateTime, totalHours, subjectName, facultyId, remarks, employeeId);
+            case "U":
+                return DBHelper.GetDataSet("UPDATE TA_Tbl_Master_TimeTable SET CourseLevelID = ?, ScheduleName = ?, LocationID = ?, FromDateTime = ?,"
+                    + " ToDateTime = ?, TotalHours = ?, SubjectName = ?, FacultyID = ?, Remarks = ?, ModifiedBy = ? WHERE TimeTableID = ?",
+                    levelId, scheduleName, locationId, fromDateTime, toDateTime, totalHours, subjectName, facultyId, remarks, employeeId, timeTableId);
+            case "D":
+                return DBHelper.GetDataSet("DELETE FROM TA_Tbl_Master_TimeTable WHERE TimeTableID = ?", timeTableId);
+            case "Vw":
+                return DBHelper.GetDataSet(TimetableColumns + " WHERE t.TimeTableID = ?", timeTableId);
+            default:
+                return DBHelper.GetDataSet("WITH RECURSIVE branch (Id) AS (SELECT ? UNION ALL SELECT c.Id FROM TA_Tbl_Org_Levels c JOIN branch b ON c.ParentID = b.Id) "
+                    + TimetableColumns + " WHERE (? = 0 OR t.CourseLevelID IN (SELECT Id FROM branch)) AND (? = 0 OR t.LocationID = ?)"
+                    + " AND (? = 0 OR t.FacultyID = ?) ORDER BY t.FromDateTime, t.TimeTableID",
+                    levelId, levelId, locationId, locationId, facultyId, facultyId);
+        }
+    }
+
+    // The employees a timetable can name as its faculty.
+    public DataSet select_Facultitesdetails()
+    {
+        return DBHelper.GetDataSet("SELECT Employee_Id, Employee_FirstName FROM TA_Tbl_Employee_Master WHERE IsActive = 1 ORDER BY Employee_FirstName");
+    }
+}

@@ -1,0 +1,14 @@
+// TotalHours(start, end, hidden, shown): the hours from the start text box's date-time to the end
+// one's (yyyy-MM-dd HH:mm or any form Date.parse reads), into the hidden field the page saves
+// and the read-only text box.
+function TotalHours(start, end, hidden, shown) {
+    function parse(id) {
+        var text = document.getElementById(id).value.replace(' ', 'T');
+        var time = Date.parse(text);
+        return isNaN(time) ? Date.parse(document.getElementById(id).value) : time;
+    }
+    var hours = (parse(end) - parse(start)) / 3600000;
+    var value = isNaN(hours) ? '' : String(Math.round(hours * 100) / 100);
+    document.getElementById(hidden).value = value;
+    document.getElementById(shown).value = value;
+}
