@@ -12,3 +12,11 @@ function TotalHours(start, end, hidden, shown) {
     document.getElementById(hidden).value = value;
     document.getElementById(shown).value = value;
 }
+
+// SelectedRows(hidden): the ids of the list's checked rows, comma separated, into the hidden field.
+function SelectedRows(hidden) {
+    var ids = [], boxes = document.querySelectorAll('input[type=checkbox][name$=chkSelect]');
+    for (var i = 0; i < boxes.length; i++)
+        if (boxes[i].checked) ids.push(boxes[i].value);
+    document.getElementById(hidden).value = ids.join(',');
+}
