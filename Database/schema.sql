@@ -325,7 +325,7 @@ CREATE TABLE TA_Tbl_LIC_Pages (
 
 -- Timetable pages (issue 12): faculty are employees (Employee_FirstName); an employee's title
 -- (designation) is what keeps a title in use.
-ALTER TABLE TA_Tbl_Employee_Master ADD COLUMN Employee_FirstName VARCHAR(100) NULL, ADD COLUMN Title_Id INT NULL;
+ALTER TABLE TA_Tbl_Employee_Master ADD COLUMN IF NOT EXISTS Employee_FirstName VARCHAR(100) NULL, ADD COLUMN Title_Id INT NULL;
 
 -- Titles (designations); IsDeleted marks a deleted title that can be restored.
 CREATE TABLE TA_Tbl_Title_Master (
@@ -335,14 +335,15 @@ CREATE TABLE TA_Tbl_Title_Master (
     ModifiedBy INT NULL
 );
 
--- Locations (the timetable's place).
+-- Locations (the location pages; the timetables' LocationId).
 CREATE TABLE TA_Tbl_Location_Master (
     LocationId INT AUTO_INCREMENT PRIMARY KEY,
     LocationCode VARCHAR(50) NOT NULL,
     locationName VARCHAR(100) NOT NULL,
     Location_Description VARCHAR(500) NULL,
-    LocationTypeId INT NULL,
-    CreatedBy INT NULL
+    LocationTypeId INT NOT NULL,
+    CreatedBy INT NULL,
+    ModifiedBy INT NULL
 );
 
 -- Timetable schedules of a course-year level; FacultyID is an employee, TotalHours the text the

@@ -7,7 +7,7 @@ public class TimetablePagesTests
     // A location and a faculty (an employee) of the test's own, by their ids.
     static (string location, string faculty) Seed(string name)
     {
-        var location = Db.Scalar("INSERT INTO TA_Tbl_Location_Master (LocationCode, locationName) VALUES (?, ?); SELECT LAST_INSERT_ID()", name, name + " hall");
+        var location = Db.Scalar("INSERT INTO TA_Tbl_Location_Master (LocationCode, locationName, LocationTypeId) VALUES (?, ?, 1); SELECT LAST_INSERT_ID()", name, name + " hall");
         var faculty = Db.Scalar("INSERT INTO TA_Tbl_Employee_Master (Employee_Code_Id, LevelId, Employee_FirstName) VALUES (?, 1, ?); SELECT LAST_INSERT_ID()", name, name + " teacher");
         return (location.ToString(), faculty.ToString());
     }

@@ -7,6 +7,6 @@ public class TerminalEventData
     // Mode "S": every location (LocationId, locationName).
     public DataSet InsertLocationDetails(string mode, int locationId, string code, string name, string description, int locationTypeId, int empAutoId)
     {
-        return DBHelper.GetDataSet("SELECT LocationId, LocationCode, locationName, Location_Description, LocationTypeId FROM TA_Tbl_Location_Master ORDER BY locationName");
+        return DBHelper.GetDataSet("SELECT LocationId, LocationCode, locationName FROM TA_Tbl_Location_Master ORDER BY locationName");
     }
 }

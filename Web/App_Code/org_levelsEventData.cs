@@ -4,10 +4,12 @@ using DataAccessLayer;
 // Organisation levels (TA_Tbl_Org_Levels).
 public class org_levelsEventData
 {
-    // Result: the number of levels under levelId; only a lowest level (the course year, Result 0)
-    // takes timetables and students.
+    // Result 1 when the level lies above the third level (company, its children), where no
+    // course year is chosen yet; 0 from the third level down.
     public DataSet SelectForCustomerMinLevel(int levelId)
     {
-        return DBHelper.GetDataSet("SELECT COUNT(*) AS Result FROM TA_Tbl_Org_Levels WHERE ParentID = ?", levelId);
+        return DBHelper.GetDataSet("WITH RECURSIVE up AS (SELECT Id, ParentID FROM TA_Tbl_Org_Levels WHERE Id = ?"
+            + " UNION ALL SELECT l.Id, l.ParentID FROM TA_Tbl_Org_Levels l JOIN up ON l.Id = up.ParentID)"
+            + " SELECT COUNT(*) < 3 AS Result FROM up", levelId);
     }
 }

@@ -117,12 +117,15 @@ namespace DevExpress.Web
         }
 
         // Fonts for PDFsharp, which finds none by itself off Windows: the first .ttf file of the
-        // family (without spaces), in its bold face where there is one, in the usual font folders.
+        // family (without spaces; of any family if it has none), in its bold face where there is
+        // one, in the usual font folders.
         class FileFontResolver : IFontResolver
         {
             public FontResolverInfo ResolveTypeface(string familyName, bool bold, bool italic)
             {
                 string name = familyName.Replace(" ", "");
+                if (Find(name) == null)
+                    name = "*";
                 return new FontResolverInfo(bold && Find(name + "-Bold") != null ? name + "-Bold" : name);
             }
 
