@@ -22,9 +22,14 @@ public class TimetablePagesTests
             "txt_StartTime", "2031-03-04 09:00", "txt_EndTime", "2031-03-04 11:30", "hdf_RemainingHrs", "2.5",
             "txtSubject", "Algebra", "ddl_Faculty", faculty, "txtRemarks", "first"];
 
+        // A level picked in the selector posts back at once.
+        void Pick(string level) => browser.Click("pick", "__EVENTTARGET", Level, Level, level);
+
         browser.Get("Masters/Ta_Tbl_Master_TimeTableAdd.aspx");
+        Pick("1201");
         browser.Click("btnSave", Fields("1201"));
         Assert.Contains("alert('Select the organization levels upto Course Year')", browser.Html);
+        Pick("1202");
         browser.Click("btnSave", Fields("1202"));
         Assert.Contains("Timetable Master saved Successfully", browser.Html);
         var row = Db.Query("SELECT * FROM TA_Tbl_Master_TimeTable WHERE ScheduleName = 'TT-CRUD week'").Rows.Cast<System.Data.DataRow>().Single();
@@ -37,6 +42,7 @@ public class TimetablePagesTests
 
         browser.Get("Masters/Ta_Tbl_Master_TimeTableModify.aspx?TimeTableID=" + id);
         Assert.Contains("value=\"TT-CRUD week\"", browser.Html);
+        Pick("1202");
         browser.Click("btnSave", Level, "1202", "txtSchedulerName", "TT-CRUD renamed", "hdn_RemainingHrs", "3");
         Assert.Contains("Timetable Master Modified Successfully", browser.Html);
         Assert.Equal("TT-CRUD renamed|3|first", Db.Scalar("SELECT CONCAT_WS('|', ScheduleName, TotalHours, Remarks) FROM TA_Tbl_Master_TimeTable WHERE TimeTableID = ?", id));

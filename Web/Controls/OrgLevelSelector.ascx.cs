@@ -7,11 +7,11 @@ using System.Web.UI.WebControls;
 // Session["parentLevelId"], where the pages read it.
 public partial class Controls_OrgLevelSelector : UserControl
 {
-    // The pages read the level in their own Page_Load, before this control's change event: a
-    // postback stores the posted level first.
+    // The pages read the level in their own Page_Load, before this control's change event: the
+    // postback of a level picked in the list stores it first.
     protected void Page_Init(object sender, EventArgs e)
     {
-        if (IsPostBack && Request.Form[ddl_OrgLevel.UniqueID] != null)
+        if (IsPostBack && Request.Form["__EVENTTARGET"] == ddl_OrgLevel.UniqueID)
             Session["parentLevelId"] = Request.Form[ddl_OrgLevel.UniqueID];
     }
 
