@@ -322,3 +322,39 @@ CREATE TABLE Menu_OperationRights (
 CREATE TABLE TA_Tbl_LIC_Pages (
     Page_Id INT PRIMARY KEY
 );
+
+-- Raw data formats of the terminals' punch data (TerminalModify's format list).
+CREATE TABLE TA_Tbl_TerminalDataType (
+    TerminalDatatype_ID INT AUTO_INCREMENT PRIMARY KEY,
+    Raw_Data_Format VARCHAR(100) NOT NULL
+);
+
+-- Terminals (readers). IsDeleted: deleted, restorable until permanently deleted.
+CREATE TABLE TA_Tbl_Terminal (
+    Terminal_Id INT AUTO_INCREMENT PRIMARY KEY,
+    Terminal_ReaderID VARCHAR(50) NOT NULL,
+    Terminal_Name VARCHAR(100) NOT NULL,
+    Terminal_Description VARCHAR(500) NULL,
+    TerminalDatatype_ID INT NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
+    ModifiedBy INT NULL,
+    ModifiedDate DATETIME NULL
+);
+
+-- The terminals an entrance uses; a terminal with a row here is mapped (TerminalEventData.GetTerminalMappingCount).
+CREATE TABLE TA_Tbl_Entrance_Terminal (
+    Entrance_Id INT NOT NULL,
+    Terminal_Id INT NOT NULL
+);
+
+-- The face-recognition API's settings (TA_UI_Master_APIDetailsView / Modify); times as typed.
+CREATE TABLE TA_Tbl_APIDetails (
+    API_Id INT AUTO_INCREMENT PRIMARY KEY,
+    ClientID VARCHAR(200) NOT NULL,
+    TagNames VARCHAR(500) NOT NULL,
+    SecretKey VARCHAR(200) NOT NULL,
+    CollectionName VARCHAR(200) NOT NULL,
+    VersionNumber VARCHAR(50) NULL,
+    StartTime VARCHAR(20) NULL,
+    EndTime VARCHAR(20) NULL
+);

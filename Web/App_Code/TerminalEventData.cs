@@ -1,0 +1,70 @@
+using System;
+using System.Data;
+using DataAccessLayer;
+
+// Terminals (TA_Tbl_Terminal), their raw data formats and the face-recognition API's settings.
+public class TerminalEventData
+{
+    // The entrances that use the terminal.
+    public int GetTerminalMappingCount(int terminalId)
+    {
+        return Convert.ToInt32(DBHelper.ExecuteScalar("SELECT COUNT(*) FROM TA_Tbl_Entrance_Terminal WHERE Terminal_Id = ?", terminalId));
+    }
+
+    // terminalIds: one id or a comma-separated list.
+    public void DeleteTerminals(string terminalIds, int employeeId)
+    {
+        DBHelper.ExecuteScalar("UPDATE TA_Tbl_Terminal SET IsDeleted = 1, ModifiedBy = ?, ModifiedDate = NOW() WHERE FIND_IN_SET(Terminal_Id, ?)", employeeId, terminalIds);
+    }
+
+    // The active terminals with the deleted one's reader id or name: more than 0 blocks its restore.
+    public int CheckRestoreTerminal(int terminalId)
+    {
+        return Convert.ToInt32(DBHelper.ExecuteScalar("SELECT COUNT(*) FROM TA_Tbl_Terminal t JOIN TA_Tbl_Terminal d ON d.Terminal_Id = ?"
+            + " WHERE t.IsDeleted = 0 AND t.Terminal_Id <> d.Terminal_Id AND (t.Terminal_ReaderID = d.Terminal_ReaderID OR t.Terminal_Name = d.Terminal_Name)", terminalId));
+    }
+
+    public void RestoreTerminals(string terminalIds, int employeeId)
+    {
+        DBHelper.ExecuteScalar("UPDATE TA_Tbl_Terminal SET IsDeleted = 0, ModifiedBy = ?, ModifiedDate = NOW() WHERE FIND_IN_SET(Terminal_Id, ?)", employeeId, terminalIds);
+    }
+
+    public void PermanentDeleteTerminals(string terminalIds, int employeeId)
+    {
+        DBHelper.ExecuteScalar("DELETE FROM TA_Tbl_Terminal WHERE FIND_IN_SET(Terminal_Id, ?)", terminalIds);
+    }
+
+    // Mode "Vw": the settings row; "U": saves it.
+    public DataSet InsertAPIDetails(string mode, int faceTagrId, string clientId, string tagNames, string secretKey, string collectionName, string versionNumber, string startTime, string endTime)
+    {
+        if (mode == "U")
+            return DBHelper.GetDataSet("UPDATE TA_Tbl_APIDetails SET ClientID = ?, TagNames = ?, SecretKey = ?, CollectionName = ?, VersionNumber = ?,"
+                + " StartTime = ?, EndTime = ? WHERE API_Id = ?", clientId, tagNames, secretKey, collectionName, versionNumber, startTime, endTime, faceTagrId);
+        return DBHelper.GetDataSet("SELECT ClientID, TagNames, SecretKey, CollectionName, VersionNumber, StartTime, EndTime FROM TA_Tbl_APIDetails WHERE API_Id = ?", faceTagrId);
+    }
+
+    public DataSet SelectRawDataFormats()
+    {
+        return DBHelper.GetDataSet("SELECT Raw_Data_Format, TerminalDatatype_ID FROM TA_Tbl_TerminalDataType ORDER BY TerminalDatatype_ID");
+    }
+
+    // Other active terminals with the reader id or the name: 0 when both are free.
+    public int Check_duplicateTerminalupdate(int terminalId, string readerId, string name)
+    {
+        return Convert.ToInt32(DBHelper.ExecuteScalar("SELECT COUNT(*) FROM TA_Tbl_Terminal WHERE IsDeleted = 0 AND Terminal_Id <> ? AND (Terminal_ReaderID = ? OR Terminal_Name = ?)",
+            terminalId, readerId, name));
+    }
+
+    public void UpdateTerminalDetails(int terminalId, string readerId, string name, string description, int terminalDatatypeId, int employeeId)
+    {
+        DBHelper.ExecuteScalar("UPDATE TA_Tbl_Terminal SET Terminal_ReaderID = ?, Terminal_Name = ?, Terminal_Description = ?, TerminalDatatype_ID = ?, ModifiedBy = ?, ModifiedDate = NOW()"
+            + " WHERE Terminal_Id = ?", readerId, name, description, terminalDatatypeId, employeeId, terminalId);
+    }
+
+    // A deleted terminal only for the SuperAdmin group, which may restore it.
+    public DataSet SelectTerminalDetailsBYId(int terminalId, string userGroupName)
+    {
+        return DBHelper.GetDataSet("SELECT Terminal_ReaderID, Terminal_Name, Terminal_Description, TerminalDatatype_ID FROM TA_Tbl_Terminal"
+            + " WHERE Terminal_Id = ? AND (IsDeleted = 0 OR ? = 'SuperAdmin')", terminalId, userGroupName);
+    }
+}
