@@ -166,7 +166,9 @@ using System.IO;
                 string strDecryptedString = string.Empty;
                 try
                 {
-                    strDecryptedString = Encryption.Decrypt(strLicensefileSource, Base.BasePage.strEncryptionKey);
+                    strDecryptedString = Cryptographys.Cryptography.Decrypt(strLicensefileSource, Base.BasePage.strEncryptionKey);
+                    // Decrypt returns an empty string for a file it cannot decrypt.
+                    if (strDecryptedString == string.Empty) throw new FormatException();
                 }
                 catch
                 {
