@@ -322,3 +322,41 @@ CREATE TABLE Menu_OperationRights (
 CREATE TABLE TA_Tbl_LIC_Pages (
     Page_Id INT PRIMARY KEY
 );
+
+-- Transportation vehicles; Isdeleted marks a deleted vehicle, which a SuperAdmin may restore or
+-- delete for good.
+CREATE TABLE TA_Tbl_Transportation_Vehicle (
+    VehicleId INT AUTO_INCREMENT PRIMARY KEY,
+    VehicleNo VARCHAR(50) NOT NULL,
+    VehicleDescription VARCHAR(200) NULL,
+    Isdeleted BOOLEAN NOT NULL DEFAULT 0,
+    ModifiedBy INT NULL,
+    ModifiedDate DATETIME NULL
+);
+
+-- The transportation mapping: a vehicle mapped to an employee is in use and cannot be deleted.
+CREATE TABLE TA_Tbl_Transportation_Mapping (
+    Mapping_Id INT AUTO_INCREMENT PRIMARY KEY,
+    VehicleId INT NOT NULL,
+    Employee_Id INT NOT NULL
+);
+
+-- The employees' (students') names and e-mail addresses, which the site shows and checks.
+ALTER TABLE TA_Tbl_Employee_Master
+    ADD COLUMN IF NOT EXISTS Employee_FirstName VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS Employee_EmailID VARCHAR(100) NULL;
+
+-- Year transfers and inactivations of students (TA_UI_Master_StudentTransfer), one row a student:
+-- TypeOfUpdate 1 transfer, 2 inactivation; the effective dates as they were typed.
+CREATE TABLE TA_Tbl_StudentTransferLog (
+    TransferLog_Id INT AUTO_INCREMENT PRIMARY KEY,
+    Employee_Id INT NOT NULL,
+    CurrentYearLevelId INT NOT NULL,
+    NextYearLevelId INT NOT NULL,
+    InActiveFlag INT NOT NULL,
+    InActiveEffectiveDate VARCHAR(30) NULL,
+    TransferEffectiveDate VARCHAR(30) NULL,
+    TypeOfUpdate INT NOT NULL,
+    CreatedBy INT NOT NULL,
+    CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
