@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="AjaxEmpCodeValid.aspx.cs" Inherits="Masters_AjaxEmpCodeValid" %>
