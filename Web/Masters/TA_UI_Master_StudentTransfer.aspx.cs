@@ -162,7 +162,7 @@ public partial class Masters_TA_UI_Master_StudentTransfer : Base.BasePage
         {
             string strDisplayScript1 = "";
             strDisplayScript1 = "<script>alert('Select the organization levels upto  Course Year');</script>";
-            ScriptManager.RegisterStartupScript(btn_Search, this.GetType(), "ServiceSaved", strDisplayScript1, false);
+            ScriptManager.RegisterStartupScript(btn_Search, this.GetType(), "LevelAlert", strDisplayScript1, false);
 
             Session["EmployeeData"] = null;
 
