@@ -322,3 +322,38 @@ CREATE TABLE Menu_OperationRights (
 CREATE TABLE TA_Tbl_LIC_Pages (
     Page_Id INT PRIMARY KEY
 );
+
+-- Countries; a deleted one (IsDeleted) is seen by the SuperAdmin group only. ModifiedBy: EmpAutoID.
+CREATE TABLE TA_Tbl_Country (
+    Country_Id INT AUTO_INCREMENT PRIMARY KEY,
+    Country VARCHAR(100) NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
+    ModifiedBy INT NULL
+);
+
+-- Grades with their level (1 to 5). CreatedBy: EmpAutoID.
+CREATE TABLE TA_Tbl_Grade (
+    Grade_Id INT AUTO_INCREMENT PRIMARY KEY,
+    GradeName VARCHAR(100) NOT NULL,
+    GradeLevel INT NOT NULL,
+    CreatedBy INT NULL
+);
+
+-- Religions; a deleted one (IsDeleted) is seen by the SuperAdmin group only.
+CREATE TABLE TA_Tbl_Religion (
+    Religion_Id INT AUTO_INCREMENT PRIMARY KEY,
+    Name VARCHAR(100) NOT NULL,
+    Description TEXT NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0
+);
+
+-- Employee types of an employee category (CatID) and whether they work flexible timings.
+-- CreatedBy / ModifiedBy: EmpAutoID.
+CREATE TABLE TA_Tbl_EmployeeType (
+    TypeID INT AUTO_INCREMENT PRIMARY KEY,
+    TypeName VARCHAR(100) NOT NULL,
+    CatID INT NOT NULL,
+    IsFlexible BOOLEAN NOT NULL DEFAULT 0,
+    CreatedBy INT NULL,
+    ModifiedBy INT NULL
+);

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Web.UI.WebControls;
 using DataAccessLayer;
 
 public class cls_Common
@@ -22,5 +23,11 @@ public class cls_Common
         if (mode == "B")
             return DateTime.ParseExact(value.Trim(), format, CultureInfo.InvariantCulture).ToString("yyyy-MM-dd HH:mm:ss");
         return Convert.ToDateTime(value).ToString(format, CultureInfo.InvariantCulture);
+    }
+
+    // A startup script, with its tags, that selects the text of the text box.
+    public string SelectAll(TextBox txt)
+    {
+        return "<script language='javascript'>document.getElementById('" + txt.ClientID + "').select();</script>";
     }
 }

@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Globalization;
 using System.Resources;
 using System.Reflection;
-using System.Web.UI.WebControls.Expressions;
 
 public partial class Masters_TA_UI_Master_ReligionEdit : Base.BasePage
 {
