@@ -38,9 +38,12 @@ public sealed class Browser
 
     public string Get(string url) => Send(new HttpRequestMessage(HttpMethod.Get, url));
 
-    // A button posts its name.
+    // A button posts its name; a LinkButton (or any __doPostBack control) posts __EVENTTARGET.
     public string Click(string button, params string[] namesAndValues) =>
         Post(namesAndValues.Append(button).Append(button).ToArray());
+
+    public string PostBack(string eventTarget, params string[] namesAndValues) =>
+        Post(namesAndValues.Append("__EVENTTARGET").Append(eventTarget).ToArray());
 
     string Post(string[] namesAndValues)
     {

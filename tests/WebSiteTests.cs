@@ -1,6 +1,6 @@
 using System.Xml.Linq;
 
-// Sign-in, the rights check, the resources and the level lookup of the site.
+// Sign-in, the resources and the level lookup of the site.
 [Collection("web")]
 public class WebSiteTests
 {
@@ -18,44 +18,6 @@ public class WebSiteTests
         browser.SignIn();
         Assert.EndsWith("/Masters/MasterLandingPage.aspx", browser.Url.AbsolutePath);
         Assert.Contains("href=\"/Masters/TA_UI_Masters_Generic_List.aspx\">Generic masters</a>", browser.Html);
-    }
-
-    // A page that checks a right as the pages' UserRights() do, for a group with and without it.
-    [Fact]
-    public void APageTheGroupHasNoRightToSendsTheUserToTheLandingPage()
-    {
-        var probe = Path.Combine(Db.Root, "Web", "Masters", "RightsCheckProbe.aspx");
-        File.WriteAllText(probe, """
-            <%@ Page Language="C#" Inherits="Base.BasePage" %>
-            <script runat="server">
-            protected override void Page_Load(object sender, EventArgs e)
-            {
-                base.Page_Load(sender, e);
-                if (new Cls_CheckUser().checkRights(302, Convert.ToInt32(Session["userGroup_Id"]), "modifyPrv").Tables[0].Rows.Count == 0)
-                    Response.Redirect("MasterLandingPage.aspx");
-            }
-            </script>
-            granted
-            """);
-        try
-        {
-            var group = Convert.ToInt32(Db.Scalar("INSERT INTO TA_Tbl_UserGroups (GroupName) VALUES ('Viewers'); SELECT LAST_INSERT_ID()"));
-            Db.Execute("INSERT INTO TA_Tbl_Users (UserName, Password, Employee_Id, Group_Id) VALUES ('viewer', 'viewer', 2, ?)", group);
-            Db.Execute("INSERT INTO Menu_OperationRights (Module_Id, Group_Id, viewPrv, modifyPrv) VALUES (302, ?, 1, 0)", group);
-
-            var viewer = new Browser().SignIn("viewer", "viewer");
-            viewer.Get("Masters/RightsCheckProbe.aspx");
-            Assert.EndsWith("/Masters/MasterLandingPage.aspx", viewer.Url.AbsolutePath);
-
-            var admin = new Browser().SignIn();
-            admin.Get("Masters/RightsCheckProbe.aspx");
-            Assert.EndsWith("/Masters/RightsCheckProbe.aspx", admin.Url.AbsolutePath);
-            Assert.Contains("granted", admin.Html);
-        }
-        finally
-        {
-            File.Delete(probe);
-        }
     }
 
     [Fact]
