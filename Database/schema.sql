@@ -323,6 +323,115 @@ CREATE TABLE TA_Tbl_LIC_Pages (
     Page_Id INT PRIMARY KEY
 );
 
+-- Raw data formats of the terminals' punch data (TerminalModify's format list).
+CREATE TABLE TA_Tbl_TerminalDataType (
+    TerminalDatatype_ID INT AUTO_INCREMENT PRIMARY KEY,
+    Raw_Data_Format VARCHAR(100) NOT NULL
+);
+
+-- Terminals (readers). IsDeleted: deleted, restorable until permanently deleted.
+CREATE TABLE TA_Tbl_Terminal (
+    Terminal_Id INT AUTO_INCREMENT PRIMARY KEY,
+    Terminal_ReaderID VARCHAR(50) NOT NULL,
+    Terminal_Name VARCHAR(100) NOT NULL,
+    Terminal_Description VARCHAR(500) NULL,
+    TerminalDatatype_ID INT NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
+    ModifiedBy INT NULL,
+    ModifiedDate DATETIME NULL
+);
+
+-- The terminals an entrance uses; a terminal with a row here is mapped (TerminalEventData.GetTerminalMappingCount).
+CREATE TABLE TA_Tbl_Entrance_Terminal (
+    Entrance_Id INT NOT NULL,
+    Terminal_Id INT NOT NULL
+);
+
+-- The face-recognition API's settings (TA_UI_Master_APIDetailsView / Modify); times as typed.
+CREATE TABLE TA_Tbl_APIDetails (
+    API_Id INT AUTO_INCREMENT PRIMARY KEY,
+    ClientID VARCHAR(200) NOT NULL,
+    TagNames VARCHAR(500) NOT NULL,
+    SecretKey VARCHAR(200) NOT NULL,
+    CollectionName VARCHAR(200) NOT NULL,
+    VersionNumber VARCHAR(50) NULL,
+    StartTime VARCHAR(20) NULL,
+    EndTime VARCHAR(20) NULL
+);
+
+-- Transportation vehicles; Isdeleted marks a deleted vehicle, which a SuperAdmin may restore or
+-- delete for good.
+CREATE TABLE TA_Tbl_Transportation_Vehicle (
+    VehicleId INT AUTO_INCREMENT PRIMARY KEY,
+    VehicleNo VARCHAR(50) NOT NULL,
+    VehicleDescription VARCHAR(200) NULL,
+    Isdeleted BOOLEAN NOT NULL DEFAULT 0,
+    ModifiedBy INT NULL,
+    ModifiedDate DATETIME NULL
+);
+
+-- The transportation mapping: a vehicle mapped to an employee is in use and cannot be deleted.
+CREATE TABLE TA_Tbl_Transportation_Mapping (
+    Mapping_Id INT AUTO_INCREMENT PRIMARY KEY,
+    VehicleId INT NOT NULL,
+    Employee_Id INT NOT NULL
+);
+
+-- The employees' (students') names and e-mail addresses, which the site shows and checks.
+ALTER TABLE TA_Tbl_Employee_Master
+    ADD COLUMN IF NOT EXISTS Employee_FirstName VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS Employee_EmailID VARCHAR(100) NULL;
+
+-- Year transfers and inactivations of students (TA_UI_Master_StudentTransfer), one row a student:
+-- TypeOfUpdate 1 transfer, 2 inactivation; the effective dates as they were typed.
+CREATE TABLE TA_Tbl_StudentTransferLog (
+    TransferLog_Id INT AUTO_INCREMENT PRIMARY KEY,
+    Employee_Id INT NOT NULL,
+    CurrentYearLevelId INT NOT NULL,
+    NextYearLevelId INT NOT NULL,
+    InActiveFlag INT NOT NULL,
+    InActiveEffectiveDate VARCHAR(30) NULL,
+    TransferEffectiveDate VARCHAR(30) NULL,
+    TypeOfUpdate INT NOT NULL,
+    CreatedBy INT NOT NULL,
+    CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Countries; a deleted one (IsDeleted) is seen by the SuperAdmin group only. ModifiedBy: EmpAutoID.
+CREATE TABLE TA_Tbl_Country (
+    Country_Id INT AUTO_INCREMENT PRIMARY KEY,
+    Country VARCHAR(100) NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
+    ModifiedBy INT NULL
+);
+
+-- Grades with their level (1 to 5). CreatedBy: EmpAutoID.
+CREATE TABLE TA_Tbl_Grade (
+    Grade_Id INT AUTO_INCREMENT PRIMARY KEY,
+    GradeName VARCHAR(100) NOT NULL,
+    GradeLevel INT NOT NULL,
+    CreatedBy INT NULL
+);
+
+-- Religions; a deleted one (IsDeleted) is seen by the SuperAdmin group only.
+CREATE TABLE TA_Tbl_Religion (
+    Religion_Id INT AUTO_INCREMENT PRIMARY KEY,
+    Name VARCHAR(100) NOT NULL,
+    Description TEXT NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0
+);
+
+-- Employee types of an employee category (CatID) and whether they work flexible timings.
+-- CreatedBy / ModifiedBy: EmpAutoID.
+CREATE TABLE TA_Tbl_EmployeeType (
+    TypeID INT AUTO_INCREMENT PRIMARY KEY,
+    TypeName VARCHAR(100) NOT NULL,
+    CatID INT NOT NULL,
+    IsFlexible BOOLEAN NOT NULL DEFAULT 0,
+    CreatedBy INT NULL,
+    ModifiedBy INT NULL
+);
+
 -- Timetable pages (issue 12): faculty are employees (Employee_FirstName); an employee's title
 -- (designation) is what keeps a title in use.
 ALTER TABLE TA_Tbl_Employee_Master ADD COLUMN IF NOT EXISTS Employee_FirstName VARCHAR(100) NULL, ADD COLUMN Title_Id INT NULL;
