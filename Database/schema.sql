@@ -432,9 +432,8 @@ CREATE TABLE TA_Tbl_EmployeeType (
     ModifiedBy INT NULL
 );
 
--- Timetable pages (issue 12): faculty are employees (Employee_FirstName); an employee's title
--- (designation) is what keeps a title in use.
-ALTER TABLE TA_Tbl_Employee_Master ADD COLUMN IF NOT EXISTS Employee_FirstName VARCHAR(100) NULL, ADD COLUMN Title_Id INT NULL;
+-- An employee's title (designation), which keeps a title in use; faculty are employees.
+ALTER TABLE TA_Tbl_Employee_Master ADD COLUMN Title_Id INT NULL;
 
 -- Titles (designations); IsDeleted marks a deleted title that can be restored.
 CREATE TABLE TA_Tbl_Title_Master (

@@ -37,7 +37,6 @@ public class EmployeeEventData
         return Convert.ToInt32(DBHelper.ExecuteScalar("SELECT COUNT(*) FROM TA_Tbl_Employee_Master WHERE Employee_EmailID = ? AND Employee_Id <> ?", email, empAutoId));
     }
 
-
     const string TimetableColumns = "SELECT t.TimeTableID, t.CourseLevelID, t.ScheduleName, l.LevelName AS CourseName, t.FromDateTime, t.ToDateTime,"
         + " t.LocationID, loc.locationName, t.TotalHours, t.SubjectName, t.FacultyID, e.Employee_FirstName AS FacultyName, t.Remarks"
         + " FROM TA_Tbl_Master_TimeTable t LEFT JOIN TA_Tbl_Org_Levels l ON l.Id = t.CourseLevelID"
