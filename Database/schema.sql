@@ -322,3 +322,45 @@ CREATE TABLE Menu_OperationRights (
 CREATE TABLE TA_Tbl_LIC_Pages (
     Page_Id INT PRIMARY KEY
 );
+
+-- Location types the location pages offer (seed.sql).
+CREATE TABLE TA_Tbl_LocationType_Master (
+    LocationTypeId INT AUTO_INCREMENT PRIMARY KEY,
+    LocationTypeName VARCHAR(100) NOT NULL
+);
+
+-- Locations (the location pages; the timetables' LocationId).
+CREATE TABLE TA_Tbl_Location_Master (
+    LocationId INT AUTO_INCREMENT PRIMARY KEY,
+    LocationCode VARCHAR(50) NOT NULL,
+    locationName VARCHAR(100) NOT NULL,
+    Location_Description VARCHAR(500) NULL,
+    LocationTypeId INT NOT NULL,
+    CreatedBy INT NULL,
+    ModifiedBy INT NULL
+);
+
+-- Terminals (clock readers); the entrance page offers those not deleted.
+CREATE TABLE TA_Tbl_Terminal_Master (
+    Terminal_Id INT AUTO_INCREMENT PRIMARY KEY,
+    Terminal_ReaderID VARCHAR(50) NOT NULL,
+    Terminal_Name VARCHAR(100) NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0
+);
+
+-- Entrances of an organisation level, and their IN and OUT terminals.
+CREATE TABLE TA_Tbl_Entrance_Master (
+    EntranceId INT AUTO_INCREMENT PRIMARY KEY,
+    EntranceName VARCHAR(100) NOT NULL,
+    EntranceDescription VARCHAR(500) NULL,
+    OrgLevelId INT NOT NULL,
+    NoOfInTerminals INT NOT NULL,
+    NoOfOutTerminals INT NOT NULL,
+    CreatedBy INT NULL
+);
+
+CREATE TABLE TA_Tbl_Entrance_Terminals (
+    EntranceId INT NOT NULL,
+    Terminal_Id INT NOT NULL,
+    Direction VARCHAR(3) NOT NULL -- 'IN' or 'OUT'
+);

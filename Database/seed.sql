@@ -13,3 +13,6 @@ INSERT INTO Menu_OperationRights (Module_Id, Group_Id, viewPrv, addPrv, modifyPr
     (18, 1, 1, 1, 1, 1), (21, 1, 1, 1, 1, 1), (95, 1, 1, 1, 1, 1), (225, 1, 1, 1, 1, 1),
     (228, 1, 1, 1, 1, 1), (229, 1, 1, 1, 1, 1), (300, 1, 1, 1, 1, 1), (302, 1, 1, 1, 1, 1),
     (303, 1, 1, 1, 1, 1);
+
+-- Location types the location pages offer.
+INSERT INTO TA_Tbl_LocationType_Master (LocationTypeName) VALUES ('Building'), ('Floor'), ('Room');

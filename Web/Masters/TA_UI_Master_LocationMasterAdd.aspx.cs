@@ -140,7 +140,7 @@ public partial class Masters_TA_UI_Master_LocationMasterAdd : Base.BasePage
 
             try
             {
-                text = Encryption.Decrypt(licstring, "");
+                text = Cryptographys.Cryptography.Decrypt(licstring, "");
             }
             catch (Exception)
             {
