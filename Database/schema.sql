@@ -341,12 +341,6 @@ CREATE TABLE TA_Tbl_Terminal (
     ModifiedDate DATETIME NULL
 );
 
--- The terminals an entrance uses; a terminal with a row here is mapped (TerminalEventData.GetTerminalMappingCount).
-CREATE TABLE TA_Tbl_Entrance_Terminal (
-    Entrance_Id INT NOT NULL,
-    Terminal_Id INT NOT NULL
-);
-
 -- The face-recognition API's settings (TA_UI_Master_APIDetailsView / Modify); times as typed.
 CREATE TABLE TA_Tbl_APIDetails (
     API_Id INT AUTO_INCREMENT PRIMARY KEY,
@@ -443,17 +437,6 @@ CREATE TABLE TA_Tbl_Title_Master (
     ModifiedBy INT NULL
 );
 
--- Locations (the location pages; the timetables' LocationId).
-CREATE TABLE TA_Tbl_Location_Master (
-    LocationId INT AUTO_INCREMENT PRIMARY KEY,
-    LocationCode VARCHAR(50) NOT NULL,
-    locationName VARCHAR(100) NOT NULL,
-    Location_Description VARCHAR(500) NULL,
-    LocationTypeId INT NOT NULL,
-    CreatedBy INT NULL,
-    ModifiedBy INT NULL
-);
-
 -- Timetable schedules of a course-year level; FacultyID is an employee, TotalHours the text the
 -- page sends.
 CREATE TABLE TA_Tbl_Master_TimeTable (
@@ -469,4 +452,39 @@ CREATE TABLE TA_Tbl_Master_TimeTable (
     Remarks VARCHAR(1000) NULL,
     CreatedBy INT NULL,
     ModifiedBy INT NULL
+);
+
+-- Location types the location pages offer (seed.sql).
+CREATE TABLE TA_Tbl_LocationType_Master (
+    LocationTypeId INT AUTO_INCREMENT PRIMARY KEY,
+    LocationTypeName VARCHAR(100) NOT NULL
+);
+
+-- Locations (the location pages; the timetables' LocationId).
+CREATE TABLE TA_Tbl_Location_Master (
+    LocationId INT AUTO_INCREMENT PRIMARY KEY,
+    LocationCode VARCHAR(50) NOT NULL,
+    locationName VARCHAR(100) NOT NULL,
+    Location_Description VARCHAR(500) NULL,
+    LocationTypeId INT NOT NULL,
+    CreatedBy INT NULL,
+    ModifiedBy INT NULL
+);
+
+-- Entrances of an organisation level, and their IN and OUT terminals.
+CREATE TABLE TA_Tbl_Entrance_Master (
+    EntranceId INT AUTO_INCREMENT PRIMARY KEY,
+    EntranceName VARCHAR(100) NOT NULL,
+    EntranceDescription VARCHAR(500) NULL,
+    OrgLevelId INT NOT NULL,
+    NoOfInTerminals INT NOT NULL,
+    NoOfOutTerminals INT NOT NULL,
+    CreatedBy INT NULL
+);
+
+-- A terminal with a row here is mapped (TerminalEventData.GetTerminalMappingCount).
+CREATE TABLE TA_Tbl_Entrance_Terminals (
+    EntranceId INT NOT NULL,
+    Terminal_Id INT NOT NULL,
+    Direction VARCHAR(3) NOT NULL -- 'IN' or 'OUT'
 );

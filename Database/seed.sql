@@ -16,3 +16,6 @@ INSERT INTO Menu_OperationRights (Module_Id, Group_Id, viewPrv, addPrv, modifyPr
 
 -- The raw data formats TerminalModify offers.
 INSERT INTO TA_Tbl_TerminalDataType (Raw_Data_Format) VALUES ('Text file'), ('Database'), ('Excel file');
+
+-- Location types the location pages offer.
+INSERT INTO TA_Tbl_LocationType_Master (LocationTypeName) VALUES ('Building'), ('Floor'), ('Room');

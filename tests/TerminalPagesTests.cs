@@ -32,7 +32,7 @@ public class TerminalPagesTests
     public void AMappedTerminalsReaderIdIsLocked()
     {
         var id = Terminal("T10-M", "T10 Mapped");
-        Db.Execute("INSERT INTO TA_Tbl_Entrance_Terminal (Entrance_Id, Terminal_Id) VALUES (0, ?)", id);
+        Db.Execute("INSERT INTO TA_Tbl_Entrance_Terminals (EntranceId, Terminal_Id, Direction) VALUES (0, ?, 'IN')", id);
         var browser = new Browser().SignIn();
         browser.Get($"Masters/TA_UI_Master_TerminalModify.aspx?Terminal_Id={id}");
         Assert.Contains("name=\"txt_TerId\" disabled=\"disabled\"", browser.Html);
