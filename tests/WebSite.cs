@@ -14,7 +14,11 @@ public sealed class WebSite : IDisposable
         for (var deadline = DateTime.Now.AddMinutes(5); ; Thread.Sleep(1000))
         {
             try { if (http.GetAsync(Address + "Index.aspx").Result.IsSuccessStatusCode) return; } catch (AggregateException) { }
-            if (DateTime.Now > deadline || site.HasExited) throw new TimeoutException("the site did not start");
+            if (DateTime.Now > deadline || site.HasExited)
+            {
+                Dispose(); // xunit does not dispose a fixture whose constructor throws
+                throw new TimeoutException("the site did not start");
+            }
         }
     }
 

@@ -67,6 +67,7 @@ public class TerminalEventData
     {
         return DBHelper.GetDataSet("SELECT Terminal_ReaderID, Terminal_Name, Terminal_Description, TerminalDatatype_ID FROM TA_Tbl_Terminal"
             + " WHERE Terminal_Id = ? AND (IsDeleted = 0 OR ? = 'SuperAdmin')", terminalId, userGroupName);
+    }
 
     public DataSet SelectLocationTypeMaster()
     {
