@@ -10,9 +10,9 @@ public class DemoVersion
         return Convert.ToInt32(DBHelper.ExecuteScalar("SELECT COUNT(*) FROM TA_Tbl_Terminal WHERE IsDeleted = 0")) < noOfTerminals;
     }
 
-    // True while fewer terminals than the licence allows are in use, so one more may be added.
+    // The same check before a terminal is added.
     public bool DVCheckTerminalCreation(string mode, int allowedTerminals)
     {
-        return Convert.ToInt32(DBHelper.ExecuteScalar("SELECT COUNT(*) FROM TA_Tbl_Terminal WHERE IsDeleted = 0")) < allowedTerminals;
+        return RestoreCheckTerminalCreation(mode, allowedTerminals);
     }
 }

@@ -5,14 +5,17 @@ using DataAccessLayer;
 // The employees (TA_Tbl_Employee_Master); students are employees too.
 public class EmployeeEventData
 {
+    // The level given (a ? parameter) and every level under it, as the table `down` (Id).
+    const string LevelAndLevelsUnder = "WITH RECURSIVE down AS (SELECT Id FROM TA_Tbl_Org_Levels WHERE Id = ?"
+        + " UNION ALL SELECT l.Id FROM TA_Tbl_Org_Levels l JOIN down ON l.ParentID = down.Id)";
+
     // The employees (status Both: active or not) of a level and the levels under it whose name and
     // code start as given.
     public DataSet Search_EmployeeDetailsbyName(string name, string code, string userGroupName, string levelRights, string gradeLevel,
         string mode, string value7, int levelId, int employeeId, bool applnMode, int value11, int value12, int value13,
         string status, int empAutoId, int value16, int value17, int value18, int value19, int value20, int rowCount)
     {
-        return DBHelper.GetDataSet("WITH RECURSIVE down AS (SELECT Id FROM TA_Tbl_Org_Levels WHERE Id = ?"
-            + " UNION ALL SELECT l.Id FROM TA_Tbl_Org_Levels l JOIN down ON l.ParentID = down.Id)"
+        return DBHelper.GetDataSet(LevelAndLevelsUnder
             + " SELECT e.Employee_Id, e.Employee_Code_Id, e.Employee_FirstName, l.LevelName, e.IsActive FROM TA_Tbl_Employee_Master e"
             + " JOIN down ON down.Id = e.LevelId JOIN TA_Tbl_Org_Levels l ON l.Id = e.LevelId"
             + " WHERE COALESCE(e.Employee_FirstName, '') LIKE CONCAT(?, '%') AND e.Employee_Code_Id LIKE CONCAT(?, '%')"
@@ -62,8 +65,8 @@ public class EmployeeEventData
             case "Vw":
                 return DBHelper.GetDataSet(TimetableColumns + " WHERE t.TimeTableID = ?", timeTableId);
             default:
-                return DBHelper.GetDataSet("WITH RECURSIVE branch (Id) AS (SELECT ? UNION ALL SELECT c.Id FROM TA_Tbl_Org_Levels c JOIN branch b ON c.ParentID = b.Id) "
-                    + TimetableColumns + " WHERE (? = 0 OR t.CourseLevelID IN (SELECT Id FROM branch)) AND (? = 0 OR t.LocationID = ?)"
+                return DBHelper.GetDataSet(LevelAndLevelsUnder + " "
+                    + TimetableColumns + " WHERE (? = 0 OR t.CourseLevelID IN (SELECT Id FROM down)) AND (? = 0 OR t.LocationID = ?)"
                     + " AND (? = 0 OR t.FacultyID = ?) ORDER BY t.FromDateTime, t.TimeTableID",
                     levelId, levelId, locationId, locationId, facultyId, facultyId);
         }

@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Web;
-using System.Web.UI;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -32,10 +31,9 @@ namespace DevExpress.Web
         {
             ASPxGridView grid = (ASPxGridView)NamingContainer.FindControl(GridViewID);
             GridViewDataColumn[] columns = grid.Columns.Where(column => column.Visible).ToArray();
-            List<string[]> rows = new List<string[]> { columns.Select(column => column.Caption ?? column.FieldName ?? "").ToArray() };
+            List<string[]> rows = new List<string[]> { columns.Select(column => column.HeaderText).ToArray() };
             foreach (object item in grid.DataItems)
-                rows.Add(columns.Select(column => string.IsNullOrEmpty(column.FieldName) ? ""
-                    : Convert.ToString(DataBinder.GetPropertyValue(item, column.FieldName))).ToArray());
+                rows.Add(columns.Select(column => column.Text(item)).ToArray());
             return rows;
         }
 

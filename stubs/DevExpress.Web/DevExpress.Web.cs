@@ -49,6 +49,14 @@ namespace DevExpress.Web
 
         [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridViewDataItemTemplateContainer))]
         public ITemplate DataItemTemplate { get; set; }
+
+        // The header's text, and a row's text in this column (the grid and the exporter show both).
+        internal string HeaderText { get { return Caption ?? FieldName ?? ""; } }
+
+        internal string Text(object dataItem)
+        {
+            return string.IsNullOrEmpty(FieldName) ? "" : Convert.ToString(DataBinder.GetPropertyValue(dataItem, FieldName));
+        }
     }
 
     // Holds a row's template cell; <%# Eval("…") %> in the template reads its DataItem.
@@ -204,7 +212,7 @@ namespace DevExpress.Web
                 if (column.Visible)
                 {
                     writer.RenderBeginTag(HtmlTextWriterTag.Th);
-                    writer.WriteEncodedText(column.Caption ?? column.FieldName ?? "");
+                    writer.WriteEncodedText(column.HeaderText);
                     writer.RenderEndTag();
                 }
             writer.RenderEndTag();
@@ -217,8 +225,8 @@ namespace DevExpress.Web
                         writer.RenderBeginTag(HtmlTextWriterTag.Td);
                         if (TemplateCells[row][i] != null)
                             TemplateCells[row][i].RenderControl(writer);
-                        else if (!string.IsNullOrEmpty(columns[i].FieldName))
-                            writer.WriteEncodedText(Convert.ToString(DataBinder.GetPropertyValue(DataItems[row], columns[i].FieldName)));
+                        else
+                            writer.WriteEncodedText(columns[i].Text(DataItems[row]));
                         writer.RenderEndTag();
                     }
                 writer.RenderEndTag();
