@@ -342,6 +342,7 @@ CREATE TABLE TA_Tbl_Terminal (
 );
 
 -- The face-recognition API's settings (TA_UI_Master_APIDetailsView / Modify); times as typed.
+-- IsDeleted: deleted, restorable until permanently deleted.
 CREATE TABLE TA_Tbl_APIDetails (
     API_Id INT AUTO_INCREMENT PRIMARY KEY,
     ClientID VARCHAR(200) NOT NULL,
@@ -350,7 +351,8 @@ CREATE TABLE TA_Tbl_APIDetails (
     CollectionName VARCHAR(200) NOT NULL,
     VersionNumber VARCHAR(50) NULL,
     StartTime VARCHAR(20) NULL,
-    EndTime VARCHAR(20) NULL
+    EndTime VARCHAR(20) NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0
 );
 
 -- Transportation vehicles; Isdeleted marks a deleted vehicle, which a SuperAdmin may restore or
@@ -426,19 +428,8 @@ CREATE TABLE TA_Tbl_EmployeeType (
     ModifiedBy INT NULL
 );
 
--- An employee's title (designation), which keeps a title in use; faculty are employees.
-ALTER TABLE TA_Tbl_Employee_Master ADD COLUMN Title_Id INT NULL;
-
--- Titles (designations); IsDeleted marks a deleted title that can be restored.
-CREATE TABLE TA_Tbl_Title_Master (
-    TitleId INT AUTO_INCREMENT PRIMARY KEY,
-    TitleName VARCHAR(100) NOT NULL,
-    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
-    ModifiedBy INT NULL
-);
-
 -- Timetable schedules of a course-year level; FacultyID is an employee, TotalHours the text the
--- page sends.
+-- page sends. IsDeleted: deleted from the view, restorable until permanently deleted.
 CREATE TABLE TA_Tbl_Master_TimeTable (
     TimeTableID INT AUTO_INCREMENT PRIMARY KEY,
     CourseLevelID INT NOT NULL,
@@ -450,6 +441,7 @@ CREATE TABLE TA_Tbl_Master_TimeTable (
     SubjectName VARCHAR(200) NOT NULL,
     FacultyID INT NOT NULL,
     Remarks VARCHAR(1000) NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
     CreatedBy INT NULL,
     ModifiedBy INT NULL
 );

@@ -56,5 +56,13 @@ public class LocationEntrancePagesTests
         again.Get("Masters/TA_UI_Master_EntranceAdd.aspx");
         again.Click("btn_save", "orgLevel$ddl_OrgLevel", $"{level}", "txt_EntranceName", "Entrance gate");
         Assert.Contains("The entrance name already exists", again.Html);
+
+        // A save the database refuses (the name, its quote doubled, is too long) says why and keeps the level.
+        var refused = new Browser().SignIn();
+        refused.Get("Masters/TA_UI_Master_EntranceAdd.aspx");
+        refused.Click("btn_save", "orgLevel$ddl_OrgLevel", $"{level}", "txt_EntranceName", new string('E', 99) + "'");
+        Assert.Contains("Data too long", refused.Html);
+        refused.Click("btn_save", "orgLevel$ddl_OrgLevel", $"{level}", "txt_EntranceName", "Entrance side");
+        Assert.Contains("Entrance saved successfully", refused.Html);
     }
 }

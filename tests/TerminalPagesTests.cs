@@ -58,15 +58,20 @@ public class TerminalPagesTests
             Assert.Contains(shown, browser.Html);
     }
 
-    // The view's buttons act on the terminal of the same id, as its code has it.
+    // The view's buttons act on the API record; the terminal of the same id stays as it is.
     [Fact]
     public void APIDetailsViewDeletesAndRestoresUnlessTheLicenceFileIsUnreadable()
     {
         var id = Terminal("T10-V", "T10 Viewed");
         Db.Execute("INSERT INTO TA_Tbl_APIDetails (API_Id, ClientID, TagNames, SecretKey, CollectionName) VALUES (?, 'c', 't', 's', 'n')", id);
-        object Deleted() => Row("SELECT IsDeleted FROM TA_Tbl_Terminal WHERE Terminal_Id = ?", id)[0];
+        object Deleted() => Row("SELECT IsDeleted FROM TA_Tbl_APIDetails WHERE API_Id = ?", id)[0];
+        var view = $"Masters/TA_UI_Master_APIDetailsView.aspx?FaceTagrID={id}";
         var browser = new Browser().SignIn();
-        browser.Get($"Masters/TA_UI_Master_APIDetailsView.aspx?FaceTagrID={id}");
+        browser.Get(view);
+        browser.Click("btn_modify");
+        Assert.Equal($"/Masters/TA_UI_Master_APIDetailsModify.aspx?FaceTagrID={id}", browser.Url.PathAndQuery);
+
+        browser.Get(view);
         browser.Click("btn_delete");
         Assert.Contains("alert(\"Terminal deleted successfully\")", browser.Html);
         Assert.Equal(true, Deleted());
@@ -81,6 +86,10 @@ public class TerminalPagesTests
         browser.Click("btn_Restore");
         Assert.Contains("alert(\"Terminal restored successfully\")", browser.Html);
         Assert.Equal(false, Deleted());
+
+        browser.Click("btn_PermanentDelete");
+        Assert.Equal(0L, Db.Scalar("SELECT COUNT(*) FROM TA_Tbl_APIDetails WHERE API_Id = ?", id));
+        Assert.Equal(false, Row("SELECT IsDeleted FROM TA_Tbl_Terminal WHERE Terminal_Id = ?", id)[0]);
     }
 
     [Fact]

@@ -40,16 +40,30 @@ public class TimetablePagesTests
         browser.Get("Masters/TA_Tbl_Master_TimeTable.aspx");
         Assert.Contains("<td>TT-CRUD week</td><td>Timetable year</td>", browser.Html);
 
+        // A faculty's id may pass 32767.
+        Db.Execute("INSERT INTO TA_Tbl_Employee_Master (Employee_Id, Employee_Code_Id, LevelId, Employee_FirstName) VALUES (40001, 'TT-CRUD2', 1, 'TT-CRUD teacher')");
         browser.Get("Masters/Ta_Tbl_Master_TimeTableModify.aspx?TimeTableID=" + id);
         Assert.Contains("value=\"TT-CRUD week\"", browser.Html);
         Pick("1202");
-        browser.Click("btnSave", Level, "1202", "txtSchedulerName", "TT-CRUD renamed", "hdn_RemainingHrs", "3");
+        browser.Click("btnSave", Level, "1202", "txtSchedulerName", "TT-CRUD renamed", "hdn_RemainingHrs", "3", "ddl_Faculty", "40001");
         Assert.Contains("Timetable Master Modified Successfully", browser.Html);
-        Assert.Equal("TT-CRUD renamed|3|first", Db.Scalar("SELECT CONCAT_WS('|', ScheduleName, TotalHours, Remarks) FROM TA_Tbl_Master_TimeTable WHERE TimeTableID = ?", id));
+        Assert.Equal("TT-CRUD renamed|3|first|40001", Db.Scalar("SELECT CONCAT_WS('|', ScheduleName, TotalHours, Remarks, FacultyID) FROM TA_Tbl_Master_TimeTable WHERE TimeTableID = ?", id));
 
-        browser.Get("Masters/TA_UI_Master_TimeTableView.aspx?TimeTableID=" + id);
+        // The view shows the timetable, and its buttons act on it.
+        var view = "Masters/TA_UI_Master_TimeTableView.aspx?TimeTableID=" + id;
+        browser.Get(view);
         foreach (var value in new[] { "TT-CRUD renamed", "Timetable year", "TT-CRUD hall", "TT-CRUD teacher", "Algebra" })
             Assert.Contains($">{value}</span>", browser.Html);
+        browser.Click("btn_Modify");
+        Assert.Equal($"/Masters/TA_UI_Master_TitleFirstModify.aspx?TitleId={id}", browser.Url.PathAndQuery);
+        object Deleted() => Db.Scalar("SELECT IsDeleted FROM TA_Tbl_Master_TimeTable WHERE TimeTableID = ?", id);
+        browser.Get(view);
+        browser.Click("btn_Delete");
+        Assert.Equal(true, Deleted());
+        Assert.DoesNotContain("TT-CRUD renamed", browser.Get("Masters/TA_Tbl_Master_TimeTable.aspx"));
+        browser.Get(view);
+        browser.Click("btn_Restore");
+        Assert.Equal(false, Deleted());
 
         browser.Get("Masters/TA_Tbl_Master_TimeTable.aspx");
         var delete = System.Text.RegularExpressions.Regex.Match(browser.Html, $"value=\"{id}\" />.*?__doPostBack\\(&#39;([^&]*btnDelete)&#39;").Groups[1].Value;
@@ -78,9 +92,38 @@ public class TimetablePagesTests
         Assert.Contains("xl/worksheets/sheet1.xml", xlsx);
         Assert.StartsWith("%PDF-", Export("lnk_PDF"));
 
+        // After a search, an export writes the rows found.
+        Db.Execute("INSERT INTO TA_Tbl_Master_TimeTable (CourseLevelID, ScheduleName, LocationID, FromDateTime, ToDateTime, SubjectName, FacultyID)"
+            + " VALUES (1, 'TT-ELSEWHERE', ?, '2031-05-06 08:00', '2031-05-06 10:00', 'Physics', ?)", Seed("TT-ELSE").location, faculty);
+        browser.Get("Masters/TA_Tbl_Master_TimeTable.aspx");
+        browser.Click("pick", "__EVENTTARGET", Level, Level, "1");
+        Assert.Contains("TT-EXP one", browser.PostBack("btn_Search", "ddllocation", location));
+        csv = browser.PostBack("lnk_CSV");
+        Assert.Contains("TT-EXP one", csv);
+        Assert.DoesNotContain("TT-ELSEWHERE", csv);
+
         browser.Get("Masters/TA_Tbl_Master_TimeTable.aspx");
         browser.Click("btn_PermanentDelete", "hdnSelectRow", string.Join(",", ids));
         Assert.Contains("Timetable Master Deleted Successfully", browser.Html);
         Assert.Equal(0L, Db.Scalar("SELECT COUNT(*) FROM TA_Tbl_Master_TimeTable WHERE ScheduleName LIKE 'TT-EXP%'"));
+    }
+
+    // A timetable that has started is in use: the view deletes only one that has not.
+    [Fact]
+    public void TheViewDeletesForGoodOnlyATimetableThatHasNotStarted()
+    {
+        var (location, faculty) = Seed("TT-VIEW");
+        string Add(string name, string from) => Db.Scalar("INSERT INTO TA_Tbl_Master_TimeTable (CourseLevelID, ScheduleName, LocationID, FromDateTime,"
+            + " ToDateTime, SubjectName, FacultyID) VALUES (1, ?, ?, ?, ?, 'Physics', ?); SELECT LAST_INSERT_ID()", name, location, from, from, faculty).ToString();
+        string started = Add("TT-VIEW started", "2020-01-06 08:00"), coming = Add("TT-VIEW coming", "2031-01-06 08:00");
+        var browser = new Browser().SignIn();
+
+        browser.Get("Masters/TA_UI_Master_TimeTableView.aspx?TimeTableID=" + started);
+        Assert.Contains("id=\"btn_PermanentDelete\" class=\"aspNetDisabled\"", browser.Html);
+
+        browser.Get("Masters/TA_UI_Master_TimeTableView.aspx?TimeTableID=" + coming);
+        browser.Click("btn_PermanentDelete");
+        Assert.Contains("Designation deleted successfully", browser.Html);
+        Assert.Equal(0L, Db.Scalar("SELECT COUNT(*) FROM TA_Tbl_Master_TimeTable WHERE TimeTableID = ?", coming));
     }
 }

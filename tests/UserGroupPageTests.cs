@@ -58,6 +58,10 @@ public class UserGroupPageTests
         Db.Execute("INSERT INTO Menu_OperationRights (Module_Id, Group_Id, viewPrv, addPrv) VALUES (21, ?, 1, 0)", viewers);
         Assert.Contains("<td>UGV Viewers</td>", viewer.Get(Page));
         Assert.DoesNotContain("id=\"btn_add\"", viewer.Html);
-        Assert.Contains("id=\"btn_add\"", new Browser().SignIn().Get(Page));
+        var admin = new Browser().SignIn();
+        Assert.Contains("id=\"btn_add\"", admin.Get(Page));
+        // The add page's address carries no session id.
+        admin.PostBack("btn_add");
+        Assert.Equal("/Masters/TA_UI_Master_groupAdd.aspx", admin.Url.PathAndQuery);
     }
 }

@@ -46,7 +46,7 @@ public class EmployeeEventData
         + " LEFT JOIN TA_Tbl_Location_Master loc ON loc.LocationId = t.LocationID LEFT JOIN TA_Tbl_Employee_Master e ON e.Employee_Id = t.FacultyID";
 
     // Mode "I" adds a timetable, "U" changes timetableId's, "D" deletes it, "Vw" reads it, and "S"
-    // lists the timetables of levelId's branch, locationId and facultyId (0: any).
+    // lists the timetables not deleted of levelId's branch, locationId and facultyId (0: any).
     public DataSet InsertUpdateStudentTimetableSheduleDetails(string mode, int timeTableId, int levelId, string scheduleName, int locationId,
         DateTime fromDateTime, DateTime toDateTime, string totalHours, string subjectName, int facultyId, string remarks, int employeeId)
     {
@@ -66,7 +66,7 @@ public class EmployeeEventData
                 return DBHelper.GetDataSet(TimetableColumns + " WHERE t.TimeTableID = ?", timeTableId);
             default:
                 return DBHelper.GetDataSet(LevelAndLevelsUnder + " "
-                    + TimetableColumns + " WHERE (? = 0 OR t.CourseLevelID IN (SELECT Id FROM down)) AND (? = 0 OR t.LocationID = ?)"
+                    + TimetableColumns + " WHERE t.IsDeleted = 0 AND (? = 0 OR t.CourseLevelID IN (SELECT Id FROM down)) AND (? = 0 OR t.LocationID = ?)"
                     + " AND (? = 0 OR t.FacultyID = ?) ORDER BY t.FromDateTime, t.TimeTableID",
                     levelId, levelId, locationId, locationId, facultyId, facultyId);
         }

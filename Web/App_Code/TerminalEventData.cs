@@ -35,9 +35,13 @@ public class TerminalEventData
         DBHelper.ExecuteScalar("DELETE FROM TA_Tbl_Terminal WHERE FIND_IN_SET(Terminal_Id, ?)", terminalIds);
     }
 
-    // Mode "Vw": the settings row; "U": saves it.
+    // Mode "Vw": the settings row; "U": saves it; "D": marks it deleted, "R" restores it, "PD" deletes it for good.
     public DataSet InsertAPIDetails(string mode, int faceTagrId, string clientId, string tagNames, string secretKey, string collectionName, string versionNumber, string startTime, string endTime)
     {
+        if (mode == "D" || mode == "R")
+            return DBHelper.GetDataSet("UPDATE TA_Tbl_APIDetails SET IsDeleted = ? WHERE API_Id = ?", mode == "D", faceTagrId);
+        if (mode == "PD")
+            return DBHelper.GetDataSet("DELETE FROM TA_Tbl_APIDetails WHERE API_Id = ?", faceTagrId);
         if (mode == "U")
             return DBHelper.GetDataSet("UPDATE TA_Tbl_APIDetails SET ClientID = ?, TagNames = ?, SecretKey = ?, CollectionName = ?, VersionNumber = ?,"
                 + " StartTime = ?, EndTime = ? WHERE API_Id = ?", clientId, tagNames, secretKey, collectionName, versionNumber, startTime, endTime, faceTagrId);

@@ -25,8 +25,8 @@ public partial class TA_Tbl_Master_TimeTable : Base.BasePage
     CultureInfo ci;
     private int EmployeeID, intlevelId;
     /// <summary>
-    /// Runs on every request, so the rights check, the grid stylesheet and the unfiltered grid bind
-    /// happen on postbacks too; only the captions and dropdowns are limited to the first load.
+    /// Runs on every request, so the rights check, the grid stylesheet and the grid bind happen on
+    /// postbacks too; only the captions and dropdowns are limited to the first load.
     /// </summary>
     protected override void Page_Load(object sender, EventArgs e)
     {
@@ -56,9 +56,11 @@ public partial class TA_Tbl_Master_TimeTable : Base.BasePage
                 # endregion
             }
             DataSet ds_Server = new DataSet();
-            // Mode "S" with every filter at zero loads the unfiltered list. This rebinds before
-            // any click handler runs, so a search rebinds the grid a second time with its filters.
-            ds_Server = objEmployee.InsertUpdateStudentTimetableSheduleDetails("S", 0, 0, "", 0, DateTime.Now, DateTime.Now, "","", 0, "", 0);
+            // Mode "S" with the last search's level, location and faculty (all zero, the unfiltered
+            // list, before a search), so a postback after a search keeps its rows. This rebinds
+            // before any click handler runs, so a search rebinds the grid a second time with its filters.
+            int[] filter = ViewState["Filter"] as int[] ?? new int[3];
+            ds_Server = objEmployee.InsertUpdateStudentTimetableSheduleDetails("S", 0, filter[0], "", filter[1], DateTime.Now, DateTime.Now, "","", filter[2], "", 0);
             grv_TimetableDetails.DataSource = ds_Server;
             grv_TimetableDetails.DataBind();
         }
@@ -273,6 +275,7 @@ public partial class TA_Tbl_Master_TimeTable : Base.BasePage
             // Unlike the first load, the search passes the chosen level, location, faculty and the
             // current employee id.
             ds_Server = objEmployee.InsertUpdateStudentTimetableSheduleDetails("S", 0, intlevelId, "", locationId, DateTime.Now, DateTime.Now, "","", Faculty, "", EmployeeID);
+            ViewState["Filter"] = new int[] { intlevelId, locationId, Faculty };
             grv_TimetableDetails.DataSource = ds_Server;
             grv_TimetableDetails.DataBind();
         }

@@ -85,7 +85,7 @@ using System.IO;
 
         protected void btn_modify_Click(object sender, EventArgs e)
         {
-            Response.Redirect("TA_UI_Master_TerminalModify.aspx?Terminal_Id=" + intLocation_ID);
+            Response.Redirect("TA_UI_Master_APIDetailsModify.aspx?FaceTagrID=" + intLocation_ID);
         }
 
         protected void btn_delete_Click(object sender, EventArgs e)
@@ -99,7 +99,7 @@ using System.IO;
             }
             else
             {
-                objTerminalEventData.DeleteTerminals(Convert.ToString(intLocation_ID),EmployeeID);
+                objTerminalEventData.InsertAPIDetails("D", intLocation_ID, "", "", "", "", "", "", "");
                 MessageWithRedirect(rm.GetString("Alert_Terminaldeletedsuccessfully", ci), "TA_UI_Master_Terminal.aspx");
             }
         }
@@ -118,7 +118,7 @@ using System.IO;
                 bool status = CheckNoOfTerminalForLicense();
                 if ((status == true))
                 {
-                    objTerminalEventData.RestoreTerminals(Convert.ToString(intLocation_ID), EmployeeID);
+                    objTerminalEventData.InsertAPIDetails("R", intLocation_ID, "", "", "", "", "", "", "");
                     MessageWithRedirect(rm.GetString("Alert_Terminalrestoredsuccessfully", ci), "TA_UI_Master_Terminal.aspx");
                 }
             }
@@ -134,7 +134,7 @@ using System.IO;
             }
             else
             {
-                objTerminalEventData.PermanentDeleteTerminals(Convert.ToString(intLocation_ID), EmployeeID);
+                objTerminalEventData.InsertAPIDetails("PD", intLocation_ID, "", "", "", "", "", "", "");
                 MessageWithRedirect(rm.GetString("Alert_Terminaldeletedsuccessfully", ci), "TA_UI_Master_Terminal.aspx");
             }
         }

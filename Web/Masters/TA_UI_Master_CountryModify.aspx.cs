@@ -56,7 +56,8 @@ public partial class Masters_TA_UI_Master_CountryModify : Base.BasePage
 
             strUserGroupName = Convert.ToString(Session["UserGroupName"]);
             ds = objgeneric.Getcountry(CID, strUserGroupName);
-            txt_CountryName.Text = ds.Tables[0].Rows[0]["country"].ToString();
+            if (ds.Tables[0].Rows.Count > 0)
+                txt_CountryName.Text = ds.Tables[0].Rows[0]["country"].ToString();
             ds.Dispose();
 
             strSetAlert += "<script language='javascript'>";

@@ -162,8 +162,11 @@ public partial class Masters_TA_UI_Master_EntranceAdd : Base.BasePage
                 // two is registered on any request.
                 ScriptManager.RegisterStartupScript(this, GetType(), "Alert", strScript, false);
             }
-            catch
+            catch (Exception ex)
             {
+                // The level stays chosen for another try.
+                Session["parentLevelId"] = gintOrgLevel;
+                Message(ex.Message);
             }
         }
         else
@@ -193,8 +196,9 @@ public partial class Masters_TA_UI_Master_EntranceAdd : Base.BasePage
         {
             ds_Terminals = objTerminal.SelectTerminalDetailsForEntrance("I", 0);
         }
-        catch
+        catch (Exception ex)
         {
+            Message(ex.Message);
         }
         return ds_Terminals;
     }

@@ -135,8 +135,7 @@ public partial class Masters_TA_UI_Master_StudentTransfer : Base.BasePage
         {
             DataSet ds1 = new DataSet();
             int rowCount = 0;
-            // Convert.ToInt16 overflows for level ids above 32767.
-            ds1 = objEmployee.Search_EmployeeDetailsbyName("", "", Convert.ToString(Session["UserGroupName"]), Convert.ToString(Session["LevelRights"]), Convert.ToString(Session["GradeLevel"]), "Select", "", (int)Convert.ToInt16(Session["parentLevelId"]), EmployeeID, Convert.ToBoolean(Session["ApplnMode"]), 0, 0, 0, "Both", Convert.ToInt32(Session["EmpAutoID"]), 0, 0, 0, 0, 0, rowCount);
+            ds1 = objEmployee.Search_EmployeeDetailsbyName("", "", Convert.ToString(Session["UserGroupName"]), Convert.ToString(Session["LevelRights"]), Convert.ToString(Session["GradeLevel"]), "Select", "", Convert.ToInt32(Session["parentLevelId"]), EmployeeID, Convert.ToBoolean(Session["ApplnMode"]), 0, 0, 0, "Both", Convert.ToInt32(Session["EmpAutoID"]), 0, 0, 0, 0, 0, rowCount);
             Session["EmployeeData"] = ds1;
             grv_EmpDetails.DataSource = ds1;
             grv_EmpDetails.DataBind();
@@ -308,10 +307,8 @@ public partial class Masters_TA_UI_Master_StudentTransfer : Base.BasePage
                         if (txt_Transfer_EffectiveDate.Text != string.Empty)
                         {
 
-                            // Convert.ToDateTime uses the server culture, so the text box format
-                            // must match it or the conversion throws, and the outer catch
-                            // rethrows.
-                            transferdt = Convert.ToDateTime(txt_Transfer_EffectiveDate.Text.ToString().Trim()).Date;
+                            // The text box holds the date in the session's client format.
+                            transferdt = DateTime.ParseExact(txt_Transfer_EffectiveDate.Text.ToString().Trim(), Convert.ToString(Session["IDateFormat"]), CultureInfo.InvariantCulture).Date;
 
                             DateTime now = DateTime.Now;
 
@@ -359,7 +356,7 @@ public partial class Masters_TA_UI_Master_StudentTransfer : Base.BasePage
                         if (txt_InActive_EffectiveDate.Text != string.Empty)
                         {
 
-                            inactivedt = Convert.ToDateTime(txt_InActive_EffectiveDate.Text.ToString().Trim()).Date;
+                            inactivedt = DateTime.ParseExact(txt_InActive_EffectiveDate.Text.ToString().Trim(), Convert.ToString(Session["IDateFormat"]), CultureInfo.InvariantCulture).Date;
 
                             DateTime now = DateTime.Now;
 

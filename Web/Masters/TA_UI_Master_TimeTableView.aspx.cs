@@ -58,10 +58,10 @@ public partial class Master_TA_Tbl_Master_TimeTableView : Base.BasePage
         // A missing TimeTableID query value throws on ToString(), and a non-numeric one throws on
         // conversion.
         TimeTableID = Convert.ToInt32(Request.QueryString["TimeTableID"].ToString());
+        // The count here and every button handler act on the timetable shown.
+        TitleId = TimeTableID;
         LoadTitle(TimeTableID);
         gradeMasterExists = objClassCommon.CheckPageExistsInLicense(228);
-        // TitleId is never assigned in this class, so it keeps its default of 0 here and in every
-        // button handler.
         int count = objTitle.CountTitle(TitleId);
 
         // A positive count disables deleting; Restore stays as the rights and group checks left

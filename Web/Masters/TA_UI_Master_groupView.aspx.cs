@@ -161,7 +161,7 @@ public partial class Masters_TA_UI_Master_groupView : Base.BasePage
 
     protected void btn_add_Click(object sender, EventArgs e)
     {
-        Response.Redirect("TA_UI_Master_groupAdd.aspx?sid=" + Session.SessionID);
+        Response.Redirect("TA_UI_Master_groupAdd.aspx");
     }
     #endregion
 

@@ -223,7 +223,7 @@ public partial class Ta_Tbl_Master_TimeTableAdd : Base.BasePage
                 }
                 if (ddllocation.SelectedIndex != 0)
                 {
-                    intlocationtype = Convert.ToInt16(ddllocation.SelectedValue.ToString());
+                    intlocationtype = Convert.ToInt32(ddllocation.SelectedValue.ToString());
                 }
                 else
                 {
@@ -241,7 +241,7 @@ public partial class Ta_Tbl_Master_TimeTableAdd : Base.BasePage
                 }
                 if (ddl_Faculty.SelectedIndex != 0)
                 {
-                    intFacultytype = Convert.ToInt16(ddl_Faculty.SelectedValue.ToString());
+                    intFacultytype = Convert.ToInt32(ddl_Faculty.SelectedValue.ToString());
                 }
                 else
                 {

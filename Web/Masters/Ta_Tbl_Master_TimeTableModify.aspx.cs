@@ -175,7 +175,7 @@ public partial class Ta_Tbl_Master_TimeTableModify : Base.BasePage
                 {
                     if (ddllocation.SelectedValue!=null)
                     {
-                        intlocationtype = Convert.ToInt16(ddllocation.SelectedValue.ToString());  
+                        intlocationtype = Convert.ToInt32(ddllocation.SelectedValue.ToString());  
                     }
                 }
                 else
@@ -211,7 +211,7 @@ public partial class Ta_Tbl_Master_TimeTableModify : Base.BasePage
                 {
                     if (ddl_Faculty.SelectedValue != null)
                     {
-                        intFacultytype = Convert.ToInt16(ddl_Faculty.SelectedValue.ToString());
+                        intFacultytype = Convert.ToInt32(ddl_Faculty.SelectedValue.ToString());
                     }
                 }
                 else

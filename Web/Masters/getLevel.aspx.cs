@@ -11,7 +11,7 @@ using System.Web.UI.WebControls;
                  base.Page_Load(sender, e);
                  if (!IsPostBack)
                  {
-                     int para = Convert.ToInt16(Request.QueryString["level"]);
+                     int para = Convert.ToInt32(Request.QueryString["level"]);
                      setLevel1(para);
                  }
              }
