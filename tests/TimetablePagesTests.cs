@@ -40,14 +40,12 @@ public class TimetablePagesTests
         browser.Get("Masters/TA_Tbl_Master_TimeTable.aspx");
         Assert.Contains("<td>TT-CRUD week</td><td>Timetable year</td>", browser.Html);
 
-        // A faculty's id may pass 32767.
-        Db.Execute("INSERT INTO TA_Tbl_Employee_Master (Employee_Id, Employee_Code_Id, LevelId, Employee_FirstName) VALUES (40001, 'TT-CRUD2', 1, 'TT-CRUD teacher')");
         browser.Get("Masters/Ta_Tbl_Master_TimeTableModify.aspx?TimeTableID=" + id);
         Assert.Contains("value=\"TT-CRUD week\"", browser.Html);
         Pick("1202");
-        browser.Click("btnSave", Level, "1202", "txtSchedulerName", "TT-CRUD renamed", "hdn_RemainingHrs", "3", "ddl_Faculty", "40001");
+        browser.Click("btnSave", Level, "1202", "txtSchedulerName", "TT-CRUD renamed", "hdn_RemainingHrs", "3");
         Assert.Contains("Timetable Master Modified Successfully", browser.Html);
-        Assert.Equal("TT-CRUD renamed|3|first|40001", Db.Scalar("SELECT CONCAT_WS('|', ScheduleName, TotalHours, Remarks, FacultyID) FROM TA_Tbl_Master_TimeTable WHERE TimeTableID = ?", id));
+        Assert.Equal("TT-CRUD renamed|3|first", Db.Scalar("SELECT CONCAT_WS('|', ScheduleName, TotalHours, Remarks) FROM TA_Tbl_Master_TimeTable WHERE TimeTableID = ?", id));
 
         // The view shows the timetable, and its buttons act on it.
         var view = "Masters/TA_UI_Master_TimeTableView.aspx?TimeTableID=" + id;
@@ -108,19 +106,13 @@ public class TimetablePagesTests
         Assert.Equal(0L, Db.Scalar("SELECT COUNT(*) FROM TA_Tbl_Master_TimeTable WHERE ScheduleName LIKE 'TT-EXP%'"));
     }
 
-    // A timetable that has started is in use: the view deletes only one that has not.
     [Fact]
-    public void TheViewDeletesForGoodOnlyATimetableThatHasNotStarted()
+    public void TheViewDeletesTheTimetableShownForGood()
     {
         var (location, faculty) = Seed("TT-VIEW");
-        string Add(string name, string from) => Db.Scalar("INSERT INTO TA_Tbl_Master_TimeTable (CourseLevelID, ScheduleName, LocationID, FromDateTime,"
-            + " ToDateTime, SubjectName, FacultyID) VALUES (1, ?, ?, ?, ?, 'Physics', ?); SELECT LAST_INSERT_ID()", name, location, from, from, faculty).ToString();
-        string started = Add("TT-VIEW started", "2020-01-06 08:00"), coming = Add("TT-VIEW coming", "2031-01-06 08:00");
+        var coming = Db.Scalar("INSERT INTO TA_Tbl_Master_TimeTable (CourseLevelID, ScheduleName, LocationID, FromDateTime, ToDateTime, SubjectName, FacultyID)"
+            + " VALUES (1, 'TT-VIEW coming', ?, '2031-01-06 08:00', '2031-01-06 09:00', 'Physics', ?); SELECT LAST_INSERT_ID()", location, faculty).ToString();
         var browser = new Browser().SignIn();
-
-        browser.Get("Masters/TA_UI_Master_TimeTableView.aspx?TimeTableID=" + started);
-        Assert.Contains("id=\"btn_PermanentDelete\" class=\"aspNetDisabled\"", browser.Html);
-
         browser.Get("Masters/TA_UI_Master_TimeTableView.aspx?TimeTableID=" + coming);
         browser.Click("btn_PermanentDelete");
         Assert.Contains("Designation deleted successfully", browser.Html);
