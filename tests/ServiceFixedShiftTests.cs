@@ -39,6 +39,23 @@ public class ServiceFixedShiftTests(ServiceRun run)
     }
 
     [Fact]
+    public void APermissionCountsOnceAndOnlyOnItsOwnDay()
+    {
+        // 08:55 to the permission at 5:00 PM less the hour of lunch; the permission is not taken off again.
+        Assert.Equal("07:05|425", Day("NF05", 5, "HrsWork", "HoursWorkInMins"));
+        Assert.Equal("01:00|60", Day("NF07", 6, "PermissionHrs", "PermissionHrsInMins"));
+        // NF02's leave day is processed after NF07's absent day with its permission.
+        Assert.Equal("00:00|0", Day("NF02", 5, "PermissionHrs", "PermissionHrsInMins"));
+    }
+
+    [Fact]
+    public void OvertimeWithNoMaximumIsNotCapped()
+    {
+        // 10:10 worked of 8 h.
+        Assert.Equal("02:10", Day("NF06", 5, "NormOT"));
+    }
+
+    [Fact]
     public void ARecordThatFailsIsSkippedWithItsMessage()
     {
         // In at 08:00 and out at 10:00 the next day: 25 hours worked do not read as a time of day.

@@ -13,6 +13,13 @@ public class ServiceFlexibleTests
     }
 
     [Fact]
+    public void OvertimeWithNoMaximumIsNotCapped()
+    {
+        // 10 h of 8 h: 120 min over, x1.5.
+        Assert.Equal("03:00|180", Day("FX05", 5, "NormOT", "OtMins"));
+    }
+
+    [Fact]
     public void ShortDaysAreHalfDayOrAbsent()
     {
         Assert.Equal("Present|Absent|03:00", Day("FX02", 5, "FNAttendanceCode", "ANAttendanceCode", "HrsLess"));
@@ -26,6 +33,8 @@ public class ServiceFlexibleTests
         Assert.Equal("Holiday|Holiday|08:00|480", Day("FX01", 3, "FNAttendanceCode", "ANAttendanceCode", "HolOT", "OtMins"));
         Assert.Equal("1|Holiday|Holiday|Holiday", Day("FX04", 3, Codes));
         Assert.Equal("Present|Present", Day("FX02", 3, "FNAttendanceCode", "ANAttendanceCode"));
+        // A single punch on the holiday: no hours are due.
+        Assert.Equal("00:00", Day("FX07", 3, "WorkHrs"));
     }
 
     [Fact]
@@ -41,5 +50,12 @@ public class ServiceFlexibleTests
         // Due at 10:00 after the permission over the start; free from 5:00 PM by the one over the end.
         Assert.Equal("00:00|0", Day("FX04", 6, "LateIn", "LateInMins"));
         Assert.Equal("00:00|0", Day("FX04", 5, "EarlyOut", "EarlyOutMins"));
+    }
+
+    [Fact]
+    public void AnEarlyClosingAfterMidnightEndsTheNightShift()
+    {
+        // Out at the 04:00 AM closing of the 10:00 PM - 06:00 AM shift: not early.
+        Assert.Equal("00:00|0", Day("FX06", 5, "EarlyOut", "EarlyOutMins"));
     }
 }

@@ -509,22 +509,22 @@ namespace TimecheckDataProcess
             if (osName == "Windows XP")
             {
                 System.Security.Principal.NTAccount ntAcct = new System.Security.Principal.NTAccount("ASPNET");
-                //Specify full control to ASPNET account
-                System.Security.AccessControl.FileSystemAccessRule fsa = new System.Security.AccessControl.FileSystemAccessRule(ntAcct, System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.NoPropagateInherit, System.Security.AccessControl.AccessControlType.Allow);
+                //Specify read and execute to ASPNET account
+                System.Security.AccessControl.FileSystemAccessRule fsa = new System.Security.AccessControl.FileSystemAccessRule(ntAcct, System.Security.AccessControl.FileSystemRights.ReadAndExecute, System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.NoPropagateInherit, System.Security.AccessControl.AccessControlType.Allow);
                 ds.AddAccessRule(fsa);
             }
             else if (osName == "Windows Server 2003")
             {
                 System.Security.Principal.NTAccount ntAcct = new System.Security.Principal.NTAccount("NETWORK SERVICE");
-                //Specify full control to NETWORK SERVICE account
-                System.Security.AccessControl.FileSystemAccessRule fsa = new System.Security.AccessControl.FileSystemAccessRule(ntAcct, System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.NoPropagateInherit, System.Security.AccessControl.AccessControlType.Allow);
+                //Specify read and execute to NETWORK SERVICE account
+                System.Security.AccessControl.FileSystemAccessRule fsa = new System.Security.AccessControl.FileSystemAccessRule(ntAcct, System.Security.AccessControl.FileSystemRights.ReadAndExecute, System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.NoPropagateInherit, System.Security.AccessControl.AccessControlType.Allow);
                 ds.AddAccessRule(fsa);
             }
             else if (osName == "Windows Vista")
             {
                 System.Security.Principal.NTAccount ntAcct = new System.Security.Principal.NTAccount("NETWORK SERVICE");
-                //Specify full control to NETWORK SERVICE account
-                System.Security.AccessControl.FileSystemAccessRule fsa = new System.Security.AccessControl.FileSystemAccessRule(ntAcct, System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.NoPropagateInherit, System.Security.AccessControl.AccessControlType.Allow);
+                //Specify read and execute to NETWORK SERVICE account
+                System.Security.AccessControl.FileSystemAccessRule fsa = new System.Security.AccessControl.FileSystemAccessRule(ntAcct, System.Security.AccessControl.FileSystemRights.ReadAndExecute, System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.NoPropagateInherit, System.Security.AccessControl.AccessControlType.Allow);
                 ds.AddAccessRule(fsa);
             }
 
@@ -548,8 +548,8 @@ namespace TimecheckDataProcess
                                 OsName = "Windows 95";
                                 break;
                             case 10:
-                                int RevisionNumber = osInfo.Version.Revision;
-                                if (RevisionNumber.ToString() == "2222A")
+                                int RevisionNumber = osInfo.Version.Build;
+                                if (RevisionNumber == 2222)
                                 {
                                     OsName = "Windows 98 Second Edition";
                                 }

@@ -1281,8 +1281,8 @@ namespace TimecheckDataProcess
                             {
                                 // A permission with No_Of_Hours reduces expected hours by that
                                 // value. Without it, or when it is empty, the from-to span is
-                                // used. When the permission covers the shift end, worked minutes
-                                // also drop by that span.
+                                // used. Worked minutes already stop at the start of a permission
+                                // that covers the shift end.
                                 if (dtPermissionEndtime.Rows[0]["No_Of_Hours"] != DBNull.Value)
                                 {
                                     if (Convert.ToString(dtPermissionEndtime.Rows[0]["No_Of_Hours"]) != string.Empty)
@@ -1298,11 +1298,6 @@ namespace TimecheckDataProcess
                                         TimeSpan TMFW = dtmTotalWorkingHours.Subtract(Convert.ToDateTime(TimeDTM1.ToString()));
                                         dtmTotalWorkingHours = Convert.ToDateTime(TMFW.ToString());
                                         TotalshiftHrs = GetTotalHours(TMFW);
-                                        if (spanLastoutTime >= dtmPermissionFromDateTime && spanLastoutTime <= dtmPermissionToDateTime)
-                                        {
-                                            TimeSpan tsPermissionBreak = dtmPermissionToDateTime.Subtract(dtmPermissionFromDateTime);
-                                            tempCLoutTotalMins = tempCLoutTotalMins - tsPermissionBreak.TotalMinutes;
-                                        }
                                     }
                                 }
                                 else
@@ -1311,13 +1306,6 @@ namespace TimecheckDataProcess
                                     TimeSpan Calmins = dtmTotalWorkingHours.Subtract(Convert.ToDateTime(LTime1.ToString()));
                                     dtmTotalWorkingHours = Convert.ToDateTime(Calmins.ToString());
                                     TotalshiftHrs = GetTotalHours(Calmins);
-
-                                    if (spanLastoutTime >= dtmPermissionFromDateTime && spanLastoutTime <= dtmPermissionToDateTime)
-                                    {
-                                        TimeSpan tsPermissionBreak = dtmPermissionToDateTime.Subtract(dtmPermissionFromDateTime);
-                                        tempCLoutTotalMins = tempCLoutTotalMins - tsPermissionBreak.TotalMinutes;
-                                    }
-
                                 }
                             }
                             //OverTime Check Only Working Days
@@ -1399,8 +1387,8 @@ namespace TimecheckDataProcess
                                 #endregion
                                 #region OverTime
                                 // The min and max OT bounds stay at zero unless the employee is
-                                // eligible and working-day overtime is on. A zero max means any
-                                // amount of overtime reaches the capping branch.
+                                // eligible and working-day overtime is on. A zero max means no
+                                // cap.
                                 if ((inOT_Eligible == "True" || InCompoffEligible == "True") && _intWorkingDayOT != 0)
                                 {
                                     if (strMinTimeOT != "00:00")
@@ -1524,8 +1512,9 @@ namespace TimecheckDataProcess
                                                 tempDTMTime = tsOTWorked - tempDTMTime;
 
                                                 // Extra time below the minimum gives no OT. Between
-                                                // the minimum and maximum, it counts in full. Above
-                                                // the maximum it is capped, unless the employee is
+                                                // the minimum and maximum, or above the minimum with
+                                                // a zero maximum, it counts in full. Above a maximum
+                                                // it is capped, unless the employee is
                                                 // eligible for both overtime and comp-off. For
                                                 // example, a min of 00:30, a max of 02:00 and 03:00
                                                 // of extra give 120 minutes when capped.
@@ -1534,7 +1523,7 @@ namespace TimecheckDataProcess
                                                     _ddTotalOTMins = 0;
                                                     IsOT = "N";
                                                 }
-                                                else if (tempDTMTime >= _intMinOTMins && tempDTMTime <= _intMaxOTMins)
+                                                else if (tempDTMTime >= _intMinOTMins && (tempDTMTime <= _intMaxOTMins || _intMaxOTMins == TimeSpan.Zero))
                                                 {
                                                     _ddTotalOTMins = double.Parse(tempDTMTime.TotalMinutes.ToString());
                                                     IsOT = "Y";

@@ -48,6 +48,9 @@ namespace TimecheckDataProcess
             string Query = string.Empty;
             string Shift_StartTime = string.Empty;
             string Shift_EndTime = string.Empty;
+            // dtPermission is a field: it is cleared so that a day with no permission lookup
+            // below does not write the permission of the record processed before it.
+            dtPermission = new DataTable();
 
             if (dtShift.Rows.Count > 0)
             {
@@ -185,9 +188,8 @@ namespace TimecheckDataProcess
 
                 //'VIII' Should not consider Permission hours which is approved by hod. ---- Starts here
                 dtPermission = CheckPermissionAppliedorNot(inEmployee_Code_Id, dtmDate);
-                // dtPermission is a field and is only refreshed on this no-leave path. The update
-                // below reads whatever it holds, even when a holiday, weekly off or leave branch
-                // ran.
+                // dtPermission is only looked up on this no-leave path. After a holiday, weekly
+                // off or leave branch it stays empty.
                 if (dtPermission.Rows.Count > 0)
                 {
                     // Approved permission time comes off the expected hours. For example, 08:00

@@ -353,7 +353,7 @@ namespace TimecheckDataProcess
                     TimeSpan Shift_MinTimeOT = default(TimeSpan);
                     TimeSpan Shift_MaxTimeOT = default(TimeSpan);
                     // A setting left at "00:00" means no OT limit was set. The TimeSpan then stays
-                    // zero, and a zero maximum caps normal OT at zero further down.
+                    // zero, and a zero maximum leaves normal OT uncapped further down.
                     if (strMinimumOTHours != "00:00")
                     {
                         dtmTemp = DateTime.Parse(strMinimumOTHours);
@@ -847,8 +847,9 @@ namespace TimecheckDataProcess
 
                                 // On a shift that crosses midnight, the end time built from the
                                 // day's date is moved to the next day so it can be compared with
-                                // the real out punch.
-                                if (blnShift24Variance)
+                                // the real out punch, unless an AM closing time already moved
+                                // checkattendance there.
+                                if (blnShift24Variance && checkattendance == dtmCurDate.ToString("yyyy-MM-dd"))
                                 {
                                     Grace1 = Grace1.AddDays(1);
                                     strShift_End_24 = strShift_End_24.AddDays(1);
@@ -1132,9 +1133,9 @@ namespace TimecheckDataProcess
                                         dbl_spnMinimum_24_TimeSpan = Shift_MinTimeOT.TotalMinutes;
                                         dbl_spnMaximum_24_TimeSpan = Shift_MaxTimeOT.TotalMinutes;
                                         // Normal OT counts only at or above the minimum. Anything
-                                        // above the maximum is cut down to the maximum. When OT
-                                        // falls below the minimum it becomes zero.
-                                        if (dbl_spnMinimum_24_TimeSpan <= dblNormalOT && dblNormalOT <= dbl_spnMaximum_24_TimeSpan)
+                                        // above a maximum other than zero is cut down to it. When
+                                        // OT falls below the minimum it becomes zero.
+                                        if (dbl_spnMinimum_24_TimeSpan <= dblNormalOT && (dblNormalOT <= dbl_spnMaximum_24_TimeSpan || dbl_spnMaximum_24_TimeSpan == 0))
                                         {
                                             strOTEligible = "Y";
                                         }
@@ -1583,9 +1584,7 @@ namespace TimecheckDataProcess
                             }
                             if (intShift_id > 0)
                             {
-                                // SHIFT_TIME is formatted with "hh", so its hour is on a 12-hour
-                                // clock.
-                                strAttendance1 = strAttendance1 + ",WorkHrs = '" + SHIFT_TIME.ToString("hh:mm") + "'";
+                                strAttendance1 = strAttendance1 + ",WorkHrs = '" + SHIFT_TIME.ToString("HH:mm") + "'";
                                 if (strShiftStartText != "")
                                 {
                                     strAttendance1 = strAttendance1 + ",Shift_StartTime = '" + DateTime.Parse(strShiftStartText).ToString("hh:mm tt") + "'";

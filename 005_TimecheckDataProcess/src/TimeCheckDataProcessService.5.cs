@@ -155,11 +155,11 @@ namespace TimecheckDataProcess
             int intHours;
             strDayHoursMins = strTemp.Split(chSeperator);
             intHours = 0;
-            // A day count appears before the first '.' only when the span is at least one day
-            // long. Otherwise the hours come from the Hours property alone.
+            // A '.' follows the day count of a span at least one day long, or comes before
+            // fractional seconds. The whole days come from the Days property.
             if (strDayHoursMins.Length > 1)
             {
-                intHours = Convert.ToInt32(strDayHoursMins[0]);
+                intHours = tsDayHoursMins.Days;
                 intHours = intHours * 24;
             }
             intHours = intHours + tsDayHoursMins.Hours;
@@ -751,11 +751,11 @@ namespace TimecheckDataProcess
         }
 
         /// <summary>
-        /// The result is kept in the shared gintCompanyId field. When no row is found or the call
-        /// throws, the value from the previous call is returned.
+        /// When no row is found or the call throws, 0 is returned.
         /// </summary>
         public int GetCompanyId(int LevelId)
         {
+            int intCompanyId = 0;
             try
             {
                 DataTable l_dtGetCompanyId = new DataTable();
@@ -767,7 +767,7 @@ namespace TimecheckDataProcess
 
                 if (l_dtGetCompanyId.Rows.Count > 0)
                 {
-                    gintCompanyId = int.Parse(Convert.ToString(l_dtGetCompanyId.Rows[0]["Id"]));
+                    intCompanyId = int.Parse(Convert.ToString(l_dtGetCompanyId.Rows[0]["Id"]));
                 }
             }
             catch (Exception ex)
@@ -775,7 +775,7 @@ namespace TimecheckDataProcess
                 WriteErrorToEventLog("DataProcess", "Function : GetCompanyId ; LevelId : " + LevelId + " ; Error : " + ex.ToString());
             }
 
-            return gintCompanyId;
+            return intCompanyId;
         }
 
         #endregion

@@ -36,17 +36,16 @@ namespace TimecheckDataProcess
                 dt = objDatafunction.SelectDatas(oParams, "CalculateSpecialOvertimeOnWeeklyAndHolidays");
                 if (dt.Rows.Count > 0)
                 {
-                    // A database null comes back as DBNull, not null. Converting it throws, and
-                    // the catch below then zeroes all three values.
-                    if (dt.Rows[0]["Normal"] != null)
+                    // A database null comes back as DBNull; that column's value is left as it is.
+                    if (dt.Rows[0]["Normal"] != DBNull.Value)
                     {
                         NormalOTmins = Convert.ToDouble(dt.Rows[0]["Normal"]);
                     }
-                    if (dt.Rows[0]["Special1"] != null)
+                    if (dt.Rows[0]["Special1"] != DBNull.Value)
                     {
                         Spec_OTmins1 = Convert.ToDouble(dt.Rows[0]["Special1"]);
                     }
-                    if (dt.Rows[0]["Special2"] != null)
+                    if (dt.Rows[0]["Special2"] != DBNull.Value)
                     {
                         Spec_OTmins2 = Convert.ToDouble(dt.Rows[0]["Special2"]);
                     }
